@@ -1,0 +1,150 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+
+    /// <summary>
+    /// 简化的导航树类
+    /// </summary>
+    public class NavTreeNode_F11
+    {   
+        //当前节点的值
+        public Vector3 value;
+        //父节点
+        public List<NavTreeNode_F11> parents = new List<NavTreeNode_F11>();
+        //连接的子节点
+        public List<NavTreeNode_F11> nodeList = new List<NavTreeNode_F11>();
+        public NavTreeNode_F11(Vector3 value)
+        {
+            this.value = value;
+        }
+        /// <summary>
+        /// Records this as the node's parent only once, but adds node to nodeList again if it is
+        /// already there.
+        /// </summary>
+        public void AddNode(NavTreeNode_F11 node)
+        {
+            if (!node.parents.Contains(this))
+            {
+                node.parents.Add(this);
+            }
+            nodeList.Add(node);
+        }
+        /// <summary>
+        /// Unlinks the child side only; node still lists this among its parents.
+        /// </summary>
+        public void RemoveNode(NavTreeNode_F11 node)
+        {
+            nodeList.Remove(node);
+        }
+        public bool HasNextNode()
+        {
+            if(nodeList.Count > 0)
+            {
+                return true;
+            }
+            return false;
+        }
+    }
+
+
+    /// <summary>
+    /// Start_ must run before the first Update, which reads navTree.
+    /// </summary>
+    public class AutoNav_F11 : MonoBehaviour
+    {
+
+        /// <summary>
+        /// 挂载的场景
+        /// </summary>
+        public NavObject_F11 navObject;
+        public CharacterController controller;
+
+        private GameObject mousePoint;
+        private Vector3 target;
+
+        /// <summary>
+        /// 当前点击的位置
+        /// </summary>
+        public Vector3 targetPos;
+
+        private bool isMove;
+        private NavTree_F11 navTree;
+        public bool isNav;
+
+
+        /// <summary>
+        /// 初始化方法
+        /// </summary>
+        public void Start_()
+        {   // 1. 得到路障
+            //创建导航树的实例
+            navTree = new NavTree_F11(navObject.m_obstacleWall.obstacle_point, navObject.m_Nav_Point.m_navPoint);
+            // 鼠标点击位置
+            mousePoint = GameObject.CreatePrimitive(PrimitiveType.Sphere);//创建一个小球，辅助显示点击的位置
+            mousePoint.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
+            mousePoint.transform.SetParent(transform.parent);
+            // targetPos is read as local to this object's parent; SetParent below keeps the world
+            // position, so targetPos ends up as that point in world space.
+            mousePoint.transform.localPosition = targetPos;
+            mousePoint.transform.SetParent(GameObject.Find("TargetParent").transform);//这个目标点最终还是需要放到渲染到场景中去，不然目标点就碰到路障的碰撞体了
+            targetPos = mousePoint.transform.position;
+            // A target equal to the current position keeps Update from moving until a target is
+            // accepted.
+            target = transform.position;
+            Invoke("ChangeIsMove",1f);
+        }
+
+        void ChangeIsMove()
+        {
+            isMove = true;
+        }
+        /// <summary>
+        /// 点击移动，更新导航树
+        /// </summary>
+        void Update()
+        {
+            //自动导航
+            if (Vector3.Distance(target, transform.position) > 0.1f)
+            {
+                navTree.UpdateNavTree(transform.position);
+                // Moves 6 units per second toward the next waypoint, e.g. 0.1 per frame at 60 fps,
+                // until within 0.1 of target.
+                controller.Move((navTree.nextPoint - transform.position).normalized * Time.deltaTime * 6);
+            }
+
+            // 判断目标点的占用情况,isMove根据按钮操作改变，最开始isMove为false，避免无效计算
+            if (isMove)
+            {
+                isMove = false;
+                Vector3 val = targetPos;
+                if (Tools_F11.PolygonIsContainPoint(val, navObject.m_obstacleWall.obstacle_point))
+                {//点击范围在路障里面
+                    target = val;
+                    mousePoint.transform.position = target;
+                    navTree.SetTargetNode(target);//改变目标点属性
+                }
+                else
+                {
+                    print("无法移动到该点！");
+                    // Sets isNav so the next NavOver call bumps t and notifies the Android
+                    // activity, once.
+                    isNav = true;  
+                }
+            }
+        }
+
+        public void NavOver()
+        {
+            if (isNav)
+            {
+                GameController.instance.t++;
+                isNav = false;
+                AndroidJavaClass jClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+
+                AndroidJavaObject obj = jClass.GetStatic<AndroidJavaObject>("currentActivity");
+
+                obj.Call("set_nav_can_close",true);
+            }
+          
+        }
+    }

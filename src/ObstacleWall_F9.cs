@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ObstacleWall_F9 : MonoBehaviour {
+
+	Transform[] obstacle_tran ;
+	public List<Vector3> obstacle_point ;
+
+	Transform pointsWall ;
+
+	void OnEnable(){
+		// The walkable outline is PointsWall's children two levels up, in child order. Positions
+		// are world-space, rebuilt on each enable.
+		pointsWall = transform.parent.parent.Find ("PointsWall");
+
+		obstacle_tran = new Transform[pointsWall.childCount ];
+		for ( int i = 0; i < pointsWall.childCount; i ++ ) {
+			obstacle_tran[i] = pointsWall.GetChild (i );
+		}
+		obstacle_point = new List<Vector3> ();
+		for ( int i = 0; i < obstacle_tran.Length; i ++ ) {
+			obstacle_point.Add (obstacle_tran [i].position );
+		}
+	}
+}

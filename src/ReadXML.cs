@@ -1,0 +1,73 @@
+using UnityEngine;
+using System.Xml;
+
+public class ReadXML  {
+	XmlDocument doc ;
+
+
+	XmlElement root;
+
+	PointInfo[] pointInfos ;
+	/// <summary>
+	/// The same object is refilled and returned on every call.
+	/// </summary>
+	PointInfo textInfo = new PointInfo();
+	/// <summary>
+	/// Private constructor: the file is loaded once, when the static instance is created.
+	/// </summary>
+	private ReadXML(){
+		doc = new XmlDocument ();
+		// No external resources are resolved while loading.
+		doc.XmlResolver = null;
+		doc.Load(Application.streamingAssetsPath+"/XML_Exhibits.XML");
+		
+		//获得文档根节点
+		root = doc.DocumentElement ;
+	}
+
+	//解析XML中安全出口点
+	public PointInfo ParseXmlText(){
+
+		// Only the first child of Info is read. Attributes are taken by position as floor, x, y,
+		// z.
+		XmlNode secuNode = root.SelectSingleNode("/Info");
+		XmlNodeList secuItemList = secuNode.ChildNodes;
+
+		// Parsing uses the device's current culture.
+		textInfo.floorNum =  int.Parse((secuItemList [0].Attributes [0]).InnerText);
+
+		textInfo.x =  float.Parse((secuItemList [0].Attributes [1]).InnerText);
+
+		textInfo.y =  float.Parse((secuItemList [0].Attributes [2]).InnerText);
+
+		textInfo.z =  float.Parse((secuItemList [0].Attributes [3]).InnerText);
+
+		return textInfo;
+	}
+
+
+	//解析XML展品
+	public PointInfo[] ExhibitsPoint(){
+		
+		XmlNode secuNode = root.SelectSingleNode("/Info/Exhibits");
+		XmlNodeList secuItemList = secuNode.ChildNodes;
+
+		// One entry per child of Exhibits. An empty node gives an empty array.
+		pointInfos = new PointInfo[secuItemList.Count];
+		for ( int i = 0; i < secuItemList.Count; i ++ ) {
+			pointInfos [i] = new PointInfo ();
+
+			pointInfos [i].floorNum =  int.Parse((secuItemList [i].Attributes [0]).InnerText);
+
+			pointInfos [i].x = float.Parse((secuItemList [i].Attributes [1]).InnerText);
+
+			pointInfos [i].y = float.Parse((secuItemList [i].Attributes [2]).InnerText);
+
+			pointInfos [i].z = float.Parse((secuItemList [i].Attributes [3]).InnerText);
+
+		}
+		return pointInfos;
+	}
+	public static ReadXML instance = new ReadXML ();
+
+}
