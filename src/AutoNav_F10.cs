@@ -3,51 +3,6 @@ using System.Collections.Generic;
 
 
     /// <summary>
-    /// 简化的导航树类
-    /// </summary>
-    public class NavTreeNode_F10
-    {   
-        //当前节点的值
-        public Vector3 value;
-        //父节点
-        public List<NavTreeNode_F10> parents = new List<NavTreeNode_F10>();
-        //连接的子节点
-        public List<NavTreeNode_F10> nodeList = new List<NavTreeNode_F10>();
-        public NavTreeNode_F10(Vector3 value)
-        {
-            this.value = value;
-        }
-        /// <summary>
-        /// Records this as the node's parent only once, but adds node to nodeList again if it is
-        /// already there.
-        /// </summary>
-        public void AddNode(NavTreeNode_F10 node)
-        {
-            if (!node.parents.Contains(this))
-            {
-                node.parents.Add(this);
-            }
-            nodeList.Add(node);
-        }
-        /// <summary>
-        /// Unlinks the child side only; node still lists this among its parents.
-        /// </summary>
-        public void RemoveNode(NavTreeNode_F10 node)
-        {
-            nodeList.Remove(node);
-        }
-        public bool HasNextNode()
-        {
-            if(nodeList.Count > 0)
-            {
-                return true;
-            }
-            return false;
-        }
-    }
-
-
-    /// <summary>
     /// Start_ must run before the first Update, which reads navTree.
     /// </summary>
     public class AutoNav_F10 : MonoBehaviour

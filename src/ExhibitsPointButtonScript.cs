@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.IO;
-using JsonCardData;
 using DG.Tweening;
 
 /// <summary>

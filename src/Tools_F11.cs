@@ -1,193 +1,133 @@
-using System.Collections.Generic;
 using UnityEngine;
+using System.Collections.Generic;
 
+public class Tools_F11{
+	/// <summary>
+	/// One edge line z = k*x + b per vertex, built on the first PolygonLineIsCross call and reused
+	/// by every later call.
+	/// </summary>
+	private static List<Dictionary<string,float>> VertextsEquation = new List<Dictionary<string,float>>();
+	public static List<T> CopyList<T>(List<T> origin){
+		List<T> newList = new List<T> ();
+		for(int i =0;i<origin.Count;i++){
+			newList.Add (origin[i]);
+		}
+		return newList;
+	}
 
-    /// <summary>
-    /// 工具类
-    /// </summary>
-    public class Tools_F11
-    {
-        /// <summary>
-        /// Per-edge k and b, filled by the first PolygonLineIsCross call and reused by edge index
-        /// afterwards; every later outline must match the first in count and order.
-        /// </summary>
-        private static List<Dictionary<string, float>> VertextsEquation = new List<Dictionary<string, float>>();
+	/// <summary>
+	/// The edge cache is filled only while empty, so every call must pass the same vertex list in
+	/// the same order.
+	/// </summary>
+	public static bool PolygonLineIsCross(List<Vector3> _line,List<Vector3> _vertexs){
+		int j = 1;
+		if (VertextsEquation.Count == 0) {
+			for(int i =0;i<_vertexs.Count;i++){
+				// The last vertex pairs with vertex 0: with 4 vertices, i=3 gives j=-3 and i+j=0.
+				if(i==_vertexs.Count-1){
+					j = -i;
+				}
+				Vector3 dir = (_vertexs[i+j]-_vertexs[i]).normalized;
+				float k = 0;
+				float b = 0;
+				if (dir.x == 0) {
+				} else {
+					k = dir.z/dir.x;
+					b = _vertexs[i].z - k * _vertexs[i].x;
+				}
+				Dictionary<string,float> temp = new Dictionary<string,float> ();
+				temp.Add ("k",k);
+				temp.Add ("b",b);
+				VertextsEquation.Add (temp);
+			}
+		}
+		j = 1;
+		Vector3 dir2 = (_line[0]-_line[1]).normalized;
+		float k1 = dir2.z/dir2.x;
+		float b1 = _line[0].z - k1*_line[0].x;
+		for(int i =0;i<_vertexs.Count;i++){
+			if(i==_vertexs.Count-1){
+				j = -i;
+			}
 
+			// A product of zero or less means the edge's ends lie on opposite sides of the
+			// segment's line, or on it.
+			if((_vertexs[i].z - (k1*_vertexs[i].x+b1))*(_vertexs[i+j].z - (k1*_vertexs[i+j].x+b1))<=0){//包含等于
+				//在直线的两侧
+				if(VertextsEquation[i]["k"]==0){
+					// An edge stored with k of 0 is checked by x alone: the segment's ends must
+					// lie on either side of the edge's x.
+					if((_line[0].x - _vertexs[i].x)*(_line[1].x - _vertexs[i].x)<=0){//考虑临界值（等于0情况）
+						return true;
+					}
+				}else{
+					// The segment's ends must lie on opposite sides of the edge line, or on it.
+					if((_line[0].z - (VertextsEquation[i]["k"]*_line[0].x +VertextsEquation[i]["b"]))*(_line[1].z - (VertextsEquation[i]["k"]*_line[1].x +VertextsEquation[i]["b"]))<=0){
+						return true;
+					}
+				}
+			}
+		}
+		return false;
+	}
 
-        /// <summary>
-        ///拷贝一份list
-        /// </summary>
-        /// <typeparam name="T"></typeparam>
-        /// <param name="origin"></param>
-        /// <returns></returns>
-        public static List<T> CopyList<T>(List<T> origin)
-        {
-            List<T> temp = new List<T>();
-            for (int i = 0; i < origin.Count; i++)
-            {
-                temp.Add(origin[i]);
-            }
-            return temp;
-        }
+	public static bool PolygonLineIsCross(Vector3 line_from,Vector3 line_to,List<Vector3> _point){
+		List<Vector3> _line = new List<Vector3> ();
+		_line.Add (line_from);
+		_line.Add (line_to);
+		return PolygonLineIsCross (_line,_point);
+	}
+	// 射线法
+	public static bool PolygonIsContainPoint(Vector3 point,List<Vector3> vertexs){
+		// Casts a ray along x in the XZ plane and sorts crossings left and right of the point; an
+		// odd count on either side means inside. Unit square, point (0.5,0.5): one left, one
+		// right, inside.
+		int countLeft = 0;//射线穿过的边的数量，如果为奇数，那么当前的point点就在多边形内部,(x,y) 射线为向右的水平射线， (y=numY)
+		int countRight = 0;
 
+		int j = 1;
+		for (int i = 0; i < vertexs.Count; i++) {
+			if (i == vertexs.Count - 1) {
+				j = -i;
+			}
+			//在边的两个端点y值范围内
+			//抛弃边的起始端点波谷的情况(如果虽为波谷但是水平距离不小于(v小于)point到y+camheit直线的交点水平距离的话还可以，比如右侧突出了下来)
 
-        /// <summary>
-        /// 判断线相交
-        /// </summary>
-        /// <param name="_line">线的起点和终点关键点</param>
-        /// <param name="_vertexs">路障集合的多边形关键点</param>
-        /// <returns>是否相交</returns>
-        public static bool PolygonLineIsCross(List<Vector3> _line, List<Vector3> _vertexs)
-        {
-            // Idie steps to the next vertex; on the last one it is -i, so i + Idie wraps to 0 and
-            // closes the outline, e.g. 3 + (-3) = 0.
-            int Idie = 1;
-            if (VertextsEquation.Count == 0)//只运行一次
-            {
-                for (int i = 0; i < _vertexs.Count; i++)
-                {
-                    if (i == _vertexs.Count - 1)
-                    {
-                        Idie = -i;
-                    }
-                    Vector3 t1 = (_vertexs[i + Idie] - _vertexs[i]).normalized;
-                    float k = 0;
-                    float b = 0;
-                    if (t1.x == 0)
-                    {
-                        //斜率是无穷大；
-                    }
-                    else
-                    {
-                        // The unit vector keeps the raw edge's ratio: (0,0,0) to (2,0,1) gives k =
-                        // 0.5, b = 0. Vertical edges keep k = 0, b = 0.
-                        k = t1.z / t1.x;
-                        b = _vertexs[i].z - k * _vertexs[i].x;
-                    }
-                    Dictionary<string, float> _t = new Dictionary<string, float>();
-                    _t.Add("k", k);
-                    _t.Add("b", b);
-                    VertextsEquation.Add(_t);
-                }
-            }
-
-            Idie = 1;
-            // Query line as z = k1*x + b1 in the x-z plane; y plays no part.
-            Vector3 t = (_line[0] - _line[1]).normalized;
-
-            float k1 = t.z / t.x;
-            float b1 = _line[0].z - k1 * _line[0].x;
-            for (int i = 0; i < _vertexs.Count; i++)
-            {
-                if (i == _vertexs.Count - 1)
-                {
-                    Idie = -i;
-                }
-                // Edge ends on opposite sides of the query line, or on it, give a product of zero
-                // or less.
-                if ((_vertexs[i].z - (k1 * _vertexs[i].x + b1)) * (_vertexs[i + Idie].z - (k1 * _vertexs[i + Idie].x + b1)) <= 0)
-                {
-                    if (VertextsEquation[i]["k"] == 0)
-                    {
-                        if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0)
-                        {
-                            return true;
-                        }
-                    }
-                    else if ((_line[0].z - (VertextsEquation[i]["k"] * _line[0].x + VertextsEquation[i]["b"])) * (_line[1].z - (VertextsEquation[i]["k"] * _line[1].x + VertextsEquation[i]["b"])) <= 0)
-                    {
-                        // The query ends also straddle this edge's line, so the two segments
-                        // cross.
-                        return true;
-                    }
-                }
-            }
-            return false;
-        }
-
-        /// <summary>
-        /// 判断线相交
-        /// </summary>
-        /// <param name="line_from">线的起点</param>
-        /// <param name="line_to">线的终点</param>
-        /// <param name="_point">路障集合的多边形关键点</param>
-        /// <returns></returns>
-        public static bool PolygonLineIsCross(Vector3 line_from, Vector3 line_to, List<Vector3> _point)
-        {
-            List<Vector3> temp = new List<Vector3>() { line_from, line_to };
-            return PolygonLineIsCross(temp, _point);
-        }
-
-
-        /// <summary>
-        /// 判断点 是否在 多边形 内
-        /// </summary>
-        /// <param name="point"></param>
-        /// <param name="vertexs"></param>
-        public static bool PolygonIsContainPoint(Vector3 point, List<Vector3> vertexs)
-        {
-
-            int Left = 0;
-            int Right = 0;
-            int Idie = 1;
-            for (int i = 0; i < vertexs.Count; i++)
-            {
-                if (i == vertexs.Count - 1)
-                {
-                    Idie = -i;
-                }
-                // Skips only edges lying wholly above or wholly below point.z; an edge with an end
-                // exactly at point.z is counted.
-                if ((point.z < vertexs[i].z && point.z < vertexs[i + Idie].z) || (point.z > vertexs[i].z && point.z > vertexs[i + Idie].z))
-                {
-                    continue;
-                }
-                Vector3 t = vertexs[i + Idie] - vertexs[i];
-                if (t.x == 0)
-                {
-                    if (vertexs[i].x < point.x)
-                    {
-                        Left++;
-                    }
-                    else if (vertexs[i].x == point.x)
-                    {
-                        // A point exactly on a vertical edge counts for neither side.
-                        continue;
-                    }
-                    else
-                    {
-                        Right++;
-                    }
-                }
-                else
-                {
-                    t = t.normalized;
-                    float k1 = t.z / t.x;
-                    float b1 = vertexs[i].z - k1 * vertexs[i].x;
-                    // x where the edge's line reaches point.z, e.g. k1 = 1, b1 = 0, z = 2 gives x
-                    // = 2.
-                    if ((point.z - b1) / k1 < point.x)
-                    {
-                        Left++;
-                    }
-                    else if ((point.z - b1) / k1 == point.x)
-                    {
-                        continue;
-                    }
-                    else
-                    {
-                        Right++;
-                    }
-                }
-            }
-            // Inside only when both sides have an odd count.
-            if ((Left % 2 != 0 && Right % 2 != 0))
-            {
-                return true;
-            }
-            else
-            {
-                return false;
-            }
-        }
-    }
+			if ((point.z >= vertexs [i].z && point.z < vertexs [i + j].z) ||(point.z < vertexs [i].z && point.z >= vertexs [i + j].z)) {//射线开始点
+				// Only edges whose half-open z range holds point.z get here, so a vertex shared by
+				// two edges is counted once.
+				Vector3 dir = vertexs [i+j] - vertexs [i];
+				if (dir.x == 0) {
+					if (vertexs [i].x < point.x) {
+						countLeft++;
+					}else if(vertexs [i].x == point.x){
+						continue;
+					} else {
+						countRight++;
+					}
+				}else{
+					dir = dir.normalized;
+					float k = dir.z/dir.x;
+					float b = vertexs [i].z - k * vertexs [i].x;
+					//不用写除数不为零的情况，上步已确定
+					if((point.z - b)/k<point.x){
+						// (point.z - b)/k is the edge's x at the point's z: edge (0,0)-(2,4) gives
+						// k=2, b=0, so z=2 meets at x=1.
+						countLeft++;
+						continue;
+					}
+					else if((point.z - b)/k == point.x){//当前的边穿过点
+						continue;
+					}else{
+						countRight ++;
+						continue;
+					}	
+				}
+			}
+		}
+		if (countLeft % 2 != 0 || countRight % 2 != 0) {//有余数表示是奇数，点在多边形内部
+			return true;
+		}
+		return false;
+	}
+}

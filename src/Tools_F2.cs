@@ -1,133 +1,164 @@
-using UnityEngine;
 using System.Collections.Generic;
+using UnityEngine;
 
-public class Tools_F2{
-	/// <summary>
-	/// One edge line z = k*x + b per vertex, built on the first PolygonLineIsCross call and reused
-	/// by every later call.
-	/// </summary>
-	private static List<Dictionary<string,float>> VertextsEquation = new List<Dictionary<string,float>>();
-	public static List<Vector3> CopyList(List<Vector3> origin){
-		List<Vector3> newList = new List<Vector3> ();
-		for(int i =0;i<origin.Count;i++){
-			newList.Add (origin[i]);
-		}
-		return newList;
-	}
+public class Tools_F2
+{
+    /// <summary>
+    /// Edge slope and intercept cache. It is filled on the first PolygonLineIsCross call and never
+    /// cleared, so every call must pass that same polygon.
+    /// </summary>
+    private static List<Dictionary<string, float>> VertextsEquation = new List<Dictionary<string, float>>();
+    /// <summary>
+    /// Shallow copy: adding to or removing from the result leaves origin untouched.
+    /// </summary>
+    public static List<T> CopyList<T>(List<T> origin)
+    {
+        List<T> r = new List<T>();
+        for (int i = 0; i < origin.Count; i++) r.Add(origin[i]);
+        return r;
+    }
+    /// <summary>
+    /// 获取一条线跟一个多边形线的交点
+    /// </summary>
+    public static bool PolygonLineIsCross(List<Vector3> _line, List<Vector3> _vertexs)
+    {
+        // At the last vertex, inext becomes -i, so i + inext wraps to 0 and closes the polygon.
+        // With 4 vertices, i = 3 pairs with 0.
+        int inext = 1;
+        //把现有线转换成方程式(只需执行一次即可)
+        if (VertextsEquation.Count == 0)
+        {
+            for (int i = 0; i < _vertexs.Count; i++)
+            {
+                if (i == _vertexs.Count - 1)
+                {
+                    inext = -i;
+                }
+                Vector3 dir = (_vertexs[i + inext] - _vertexs[i]).normalized;
+                float k = 0;
+                float b = 0;
+                // An edge with no x change keeps k = 0 and b = 0. Slope from the normalized
+                // direction equals the raw slope: (0,0) to (2,4) in x,z gives k = 2, b = 0.
+                if (dir.x != 0)
+                {
+                    k = dir.z / dir.x;
+                    b = _vertexs[i].z - k * _vertexs[i].x;
+                }
+                Dictionary<string, float> line = new Dictionary<string, float>();
+                line.Add("k", k);
+                line.Add("b", b);
+                VertextsEquation.Add(line);
+            }
+        }
+        inext = 1;
+        Vector3 d = (_line[0] - _line[1]).normalized;
+        float dk = d.z / d.x;
+        float db = _line[0].z - dk * _line[0].x;
+        for (int i = 0; i < _vertexs.Count; i++)
+        {
+            if (i == _vertexs.Count - 1)
+            {
+                inext = -i;
+            }
+            // Skip edges whose two ends lie strictly on the same side of the line through _line.
+            // Touching counts as straddling.
+            if (!((_vertexs[i].z - (dk * _vertexs[i].x + db)) * (_vertexs[i + inext].z - (dk * _vertexs[i + inext].x + db)) <= 0))
+            {
+                continue;
+            }
+            // An edge stored with k = 0 is tested only by whether the line's ends sit on opposite
+            // sides of the vertex's x.
+            if (VertextsEquation[i]["k"] == 0)
+            {
+                if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0)
+                {
+                    return true;
+                }
+                continue;
+            }
+            // The line's ends must also straddle the edge's line. Both tests together mean the two
+            // segments meet.
+            if ((_line[0].z - (VertextsEquation[i]["k"] * _line[0].x + VertextsEquation[i]["b"])) * (_line[1].z - (VertextsEquation[i]["k"] * _line[1].x + VertextsEquation[i]["b"])) <= 0)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+    public static bool PolygonLineIsCross(Vector3 line_from, Vector3 line_to, List<Vector3> _point)
+    {
+        List<Vector3> l = new List<Vector3>();
+        l.Add(line_from);
+        l.Add(line_to);
+        return PolygonLineIsCross(l, _point);
+    }
 
-	/// <summary>
-	/// The edge cache is filled only while empty, so every call must pass the same vertex list in
-	/// the same order.
-	/// </summary>
-	public static bool PolygonLineIsCross(List<Vector3> _line,List<Vector3> _vertexs){
-		int j = 1;
-		if (VertextsEquation.Count == 0) {
-			for(int i =0;i<_vertexs.Count;i++){
-				// The last vertex pairs with vertex 0: with 4 vertices, i=3 gives j=-3 and i+j=0.
-				if(i==_vertexs.Count-1){
-					j = -i;
-				}
-				Vector3 dir = (_vertexs[i+j]-_vertexs[i]).normalized;
-				float k = 0;
-				float b = 0;
-				if (dir.x == 0) {
-				} else {
-					k = dir.z/dir.x;
-					b = _vertexs[i].z - k * _vertexs[i].x;
-				}
-				Dictionary<string,float> temp = new Dictionary<string,float> ();
-				temp.Add ("k",k);
-				temp.Add ("b",b);
-				VertextsEquation.Add (temp);
-			}
-		}
-		j = 1;
-		Vector3 dir2 = (_line[0]-_line[1]).normalized;
-		float k1 = dir2.z/dir2.x;
-		float b1 = _line[0].z - k1*_line[0].x;
-		for(int i =0;i<_vertexs.Count;i++){
-			if(i==_vertexs.Count-1){
-				j = -i;
-			}
+    /// <summary>
+    /// 返回点是否在多边形内
+    /// </summary>
+    public static bool PolygonIsContainPoint(Vector3 point, List<Vector3> vertexs)
+    {
+        //用目标点的z和多边形的每条边的z进行比较；
+        //如在区间内则表明和这条边相交
+        int intersectionsLeft = 0;
+        // Crossings are counted on each side of the point along its z, and an odd count on either
+        // side means inside. For the square (0,0),(4,0),(4,4),(0,4) in x,z, point (1,2) gets left
+        // 1 and right 1, so it is inside.
+        int intersectionsRight = 0;
+        int inext = 1;
+        for (int i = 0; i < vertexs.Count; i++)
+        {
+            if (i == vertexs.Count - 1)
+            {
+                inext = -i;
+            }
+            // The half-open z range counts a shared vertex once and skips edges whose ends have
+            // equal z.
+            if (point.z >= vertexs[i].z && point.z < vertexs[i + inext].z || point.z < vertexs[i].z && point.z >= vertexs[i + inext].z)
+            {
+                Vector3 dirVertex = vertexs[i + inext] - vertexs[i];
+                //当dirVertex.x == 0即这条线是平行于Z轴的时候，不需要进行计算(为了避免出现除0异常)
+                if (dirVertex.x == 0)
+                {
+                    if (vertexs[i].x < point.x)
+                    {
+                        intersectionsLeft++;
+                        continue;
+                    }
+                    if (vertexs[i].x == point.x)
+                    {
+                        continue;
+                    }
+                    intersectionsRight++;
+                    continue;
+                }
+                //通过线性关系得到设方程解得出给定的z值在多边的左边的还是右边
+                dirVertex = dirVertex.normalized;
+                float k = dirVertex.z / dirVertex.x;
+                float b = vertexs[i].z - k * vertexs[i].x;
+                // (point.z - b) / k is the edge's x at point.z. Here k is never 0, because equal-z
+                // edges fail the range test above.
+                if ((point.z - b) / k < point.x)
+                {
+                    intersectionsLeft++;
+                    continue;
+                }
 
-			// A product of zero or less means the edge's ends lie on opposite sides of the
-			// segment's line, or on it.
-			if((_vertexs[i].z - (k1*_vertexs[i].x+b1))*(_vertexs[i+j].z - (k1*_vertexs[i+j].x+b1))<=0){//包含等于
-				//在直线的两侧
 
-				if(VertextsEquation[i]["k"]==0){
-					// An edge stored with k of 0 is checked by x alone: the segment's ends must
-					// lie on either side of the edge's x.
-					if((_line[0].x - _vertexs[i].x)*(_line[1].x - _vertexs[i].x)<=0){//考虑临界值（等于0情况）
-						return true;
-					}
-				}else{
-					// The segment's ends must lie on opposite sides of the edge line, or on it.
-					if((_line[0].z - (VertextsEquation[i]["k"]*_line[0].x +VertextsEquation[i]["b"]))*(_line[1].z - (VertextsEquation[i]["k"]*_line[1].x +VertextsEquation[i]["b"]))<=0){
-						return true;
-					}
-				}
-			}
-		}
-		return false;
-	}
-
-	public static bool PolygonLineIsCross(Vector3 line_from,Vector3 line_to,List<Vector3> _point){
-		List<Vector3> _line = new List<Vector3> ();
-		_line.Add (line_from);
-		_line.Add (line_to);
-		return PolygonLineIsCross (_line,_point);
-	}
-	// 射线法
-	public static bool PolygonIsContainPoint(Vector3 point,List<Vector3> vertexs){
-		// Casts a ray along x in the XZ plane and sorts crossings left and right of the point; an
-		// odd count on either side means inside. Unit square, point (0.5,0.5): one left, one
-		// right, inside.
-		int countLeft = 0;//射线穿过的边的数量，如果为奇数，那么当前的point点就在多边形内部,(x,y) 射线为向右的水平射线， (y=numY)
-		int countRight = 0;
-
-		int j = 1;
-		for (int i = 0; i < vertexs.Count; i++) {
-			if (i == vertexs.Count - 1) {
-				j = -i;
-			}
-			//在边的两个端点y值范围内
-			//抛弃边的起始端点波谷的情况(如果虽为波谷但是水平距离不小于(v小于)point到y+camheit直线的交点水平距离的话还可以，比如右侧突出了下来)
-
-			if ((point.z >= vertexs [i].z && point.z < vertexs [i + j].z) ||(point.z < vertexs [i].z && point.z >= vertexs [i + j].z)) {//射线开始点
-				// Normalizing keeps the sign and zero of dir.x, so the x test below is unchanged.
-				Vector3 dir = (vertexs [i+j] - vertexs [i]).normalized;
-				if (dir.x == 0) {
-					if (vertexs [i].x < point.x) {
-						countLeft++;
-					}else if(vertexs [i].x == point.x){
-						continue;
-					} else {
-						countRight++;
-					}
-				}else{
-					dir = dir.normalized;
-					float k = dir.z/dir.x;
-					float b = vertexs [i].z - k * vertexs [i].x;
-					//不用写除数不为零的情况，上步已确定
-					if((point.z - b)/k<point.x){
-						// (point.z - b)/k is the edge's x at the point's z: edge (0,0)-(2,4) gives
-						// k=2, b=0, so z=2 meets at x=1.
-						countLeft++;
-						continue;
-					}
-					else if((point.z - b)/k == point.x){//当前的边穿过点
-						continue;
-					}else{
-						countRight ++;
-						continue;
-					}	
-				}
-			}
-		}
-		if (countLeft % 2 != 0 || countRight % 2 != 0) {//有余数表示是奇数，点在多边形内部
-			return true;
-		}
-		return false;
-	}
+                // A point exactly on an edge adds to neither count.
+                if ((point.z - b) / k == point.x)
+                {
+                    continue;
+                }
+                intersectionsRight++;
+            }
+        }
+        //等于0表示在不在多边形内
+        //不等于0表示在多边形内
+        if (intersectionsLeft % 2 != 0 || intersectionsRight % 2 != 0)
+        {
+            return true;
+        }
+        return false;
+    }
 }

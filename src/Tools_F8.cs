@@ -1,143 +1,127 @@
-using System.Collections.Generic;
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Tools_F8 {
 
-	/// <summary>
-	/// Holds the edge line equations. It is filled only on the first PolygonLineIsCross call and
-	/// reused for every later polygon.
-	/// </summary>
-	private static List<Dictionary<string, float>> VertextsEquation = new List<Dictionary<string, float>>();
+	//拷贝集合
+	public static List<T> CopyList<T>(List<T> origin){
+		List<T> newList = new List<T> ();
+		for ( int i = 0; i < origin.Count; i ++ ) {
+			newList.Add (origin [i] );
+		}
+		return newList ;
+	}
 
-	public static List<T> CopyList<T>(List<T> origin) {
-        List<T> result = new List<T>();
-        for (int i = 0; i < origin.Count; i++) {
-            result.Add(origin[i]);
-        }
-        return result;
-    }
+	//线段是否和多边形相交
+	public static bool PolygonLineIsCross(List<Vector3> _line, List<Vector3> _vertexs ){
+		int j = 1 ;
+		// The edge lines are cached in a static list filled only on the first call. Later calls
+		// reuse the edges of the first polygon passed.
+		if (VertextsEquation.Count == 0) {
+			for (int i = 0; i < _vertexs.Count; i++) {
+				// j = -i makes i + j wrap to 0, closing the polygon. With 4 vertices, i = 3 pairs
+				// with vertex 0.
+				if (i == _vertexs.Count - 1) {
+					j = -i;
+				}
+				Vector3 direction = (_vertexs [i + j] - _vertexs [i]).normalized;
+				float k = 0f;
+				float b = 0f;
+				// A vertical edge is stored with k = 0 and b = 0, and the crossing test below
+				// reads k == 0 as vertical.
+				if (direction.x == 0f) {
 
-	/// <summary>
-    /// 判断线段和多边形是否交叉
-    /// </summary>
-    /// <param name="_line">线段</param>
-    /// <param name="_vertexs">多边形</param>
-    /// <returns></returns>
-    public static bool PolygonLineIsCross(List<Vector3> _line, List<Vector3> _vertexs) {
-        // At the last vertex the offset becomes -i, so the closing edge returns to vertex 0; with
-        // 4 vertices, 3 + (-3) = 0.
-        int line_start = 1;
-        if (VertextsEquation.Count == 0) {
-            for (int l_i = 0; l_i < _vertexs.Count; l_i++) {
-                if (l_i == _vertexs.Count - 1) {
-                    line_start = -l_i;
-                }
-                Vector3 l_dir = (_vertexs[l_i + line_start] - _vertexs[l_i]).normalized;
-                float l_k = 0;
-                float l_b = 0;
-                // Vertical edges keep k = 0, and the crossing test reads k == 0 as a vertical
-                // edge.
-                if (l_dir.x == 0) {//竖线
-                    
-                }
-                else {
-                    l_k = l_dir.z / l_dir.x;
-                    l_b = _vertexs[l_i].z - l_k * _vertexs[l_i].x;
-                }
-                Dictionary<string, float> l_dic = new Dictionary<string, float>();
-                l_dic.Add("k", l_k);
-                l_dic.Add("b", l_b);
-                VertextsEquation.Add(l_dic);
-            }
-        }   
-        line_start = 1;    
-        Vector3 dir = (_line[0] - _line[1]).normalized;
-        float k = dir.z / dir.x;
-        float b = _line[0].z - k * _line[0].x;
-        for (int i = 0; i < _vertexs.Count; i++) {
-            if (i == _vertexs.Count - 1) {
-                line_start = -i;
-            }//顺时针转化过去
-            // A product of 0 or less means the edge's two ends lie on opposite sides of the
-            // segment's line, or on it.
-            if ((_vertexs[i].z - (k * _vertexs[i].x + b)) * (_vertexs[i + line_start].z - (k * _vertexs[i + line_start].x + b)) <= 0) {
-                // The segment's ends must then straddle the edge's line too. For k == 0 only x is
-                // compared.
-                if (VertextsEquation[i]["k"] == 0) {
-                    if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0) {
-                        return true;
-                    }
-                }
-                else if ((_line[0].z - (VertextsEquation[i]["k"] * _line[0].x + VertextsEquation[i]["b"])) * (_line[1].z - (VertextsEquation[i]["k"] * _line[1].x + VertextsEquation[i]["b"])) <= 0) {
-                    return true;
-                }
-            }
-        }
-        return false;
-    }
-    /// <summary>
-    /// 判断线段和多边形是否交叉
-    /// </summary>
-    /// <param name="line_from">线段起点</param>
-    /// <param name="line_to">线段终点</param>
-    /// <param name="_point">多边形</param>
-    /// <returns></returns>
-    public static bool PolygonLineIsCross(Vector3 line_from, Vector3 line_to, List<Vector3> _point) {
-        List<Vector3> _line = new List<Vector3>();
-        _line.Add(line_from);
-        _line.Add(line_to);
-        return PolygonLineIsCross(_line, _point);
-    }
-    public static bool PolygonIsContainPoint(Vector3 point, List<Vector3> vertexs) {
-        // Crossings on both sides of point.x add to this one counter, so only the total's parity
-        // decides.
-        int interNum = 0;//左方向穿越点数，右方向穿越点数
-        int nextPoint = 1;
-        for (int i = 0; i < vertexs.Count; i++) {
-            if (i == vertexs.Count - 1) {
-                nextPoint = -i;
-            }//顺时针转化过去
-            // The half-open z range counts a shared vertex once and never takes horizontal edges.
-            if ((point.z >= vertexs[i].z && point.z < vertexs[i + nextPoint].z) || (point.z < vertexs[i].z && point.z >= vertexs[i + nextPoint].z)) {
-                Vector3 dir = (vertexs[i + nextPoint] - vertexs[i]);//当前Y向量
-                if (dir.x == 0) {//线段线竖直线
-                    if (vertexs[i].x < point.x) {
-                        interNum++;
-                    }
-                    else if (vertexs[i].x == point.x) {//为顶点跳过，顶点记一个Y向量次数
-                        continue;
-                    }
-                    else {
-                        interNum += 1;
-                    }
-                }
-                else {
-                    dir = dir.normalized;
-                    //取得X方向的斜率
-                    float k = dir.z / dir.x;
-                    //取得X方向上的+b
-                    float b = vertexs[i].z - k * vertexs[i].x;
-                    //根据斜率和+b求值
-                    //比较横向坐标进行分别讨论对true次数进行计数
-                    if ((point.z - b) / k < point.x) {//射线在  多边形左边照过去
-                        interNum++;
-                    }
-                    else if ((point.z - b) / k == point.x) {//重合
-                        continue;
-                    }
-                    else {//射线在右边，照左边  右边照过去
-                        interNum += 1;
-                    }
+				} else {
+					k = direction.z / direction.x;
+					b = _vertexs [i].z - k * _vertexs [i].x;
+				}
+				Dictionary<string,float> itemData = new Dictionary<string, float> ();
+				itemData.Add ("k", k);
+				itemData.Add ("b", b);
+				VertextsEquation.Add (itemData);
+			}
+		}
+		j=1;
+		Vector3 direction_ = (_line [0] - _line [1]).normalized;
+		float k_ = direction_.z / direction_.x;
+		float b_ = _line [0].z - k_ * _line [0].x;
+		for ( int i = 0; i < _vertexs.Count; i ++ ) {
+			if (i == _vertexs.Count - 1) {
+				j = -i;
+			}
+			// A product <= 0 means the edge's endpoints lie on opposite sides of the segment's
+			// line, or on it.
+			if ( ( _vertexs[i].z - ( k_ * _vertexs[i].x + b_ ) ) * ( _vertexs[i+j].z - ( k_ * _vertexs[i+j].x + b_ ) ) <= 0f ) {
+				if ( VertextsEquation [i] ["k"] == 0f ) {
+					// For a vertical edge, the segment's x-range must span the edge's x.
+					if ( ( _line[0].x - _vertexs[i].x ) * ( _line[1].x - _vertexs[i].x ) <= 0 ) {
+						return true ;
+					}
+				} else {
+					// The segment's endpoints must also straddle the edge's line. Both tests
+					// together mean the two cross.
+					if ( ( _line [0].z - ( VertextsEquation [i] ["k"] * _line [0].x + VertextsEquation [i] ["b"] ) ) * ( _line [1].z - ( VertextsEquation [i] ["k"] * _line [1].x + VertextsEquation [i] ["b"] ) ) <= 0f ){
+						return true ;
+					}
+				}
+			}
+		}
+		return false ;
+	}
+	public static bool PolygonLineIsCross(Vector3 line_from, Vector3 line_to, List<Vector3> _point ){
+		List<Vector3> lineVertex = new List<Vector3> ();
+		lineVertex.Add (line_from);
+		lineVertex.Add (line_to);
+		return PolygonLineIsCross (lineVertex, _point);
+	}
 
-                }
 
-            }
-        }
-        // Square (0,0),(0,2),(2,2),(2,0) in x,z with point (1,1) has crossings at x = 0 and x = 2,
-        // so interNum is 2.
-        if (interNum % 2 != 0 || interNum % 2 != 0) {
-            return true;
-        }
-        return false;
-    }
+	static List<Dictionary<string,float>> VertextsEquation = new List<Dictionary<string,float>> ();
+	//点是否在多边形内部
+	public static bool PolygonIsContainPoint(Vector3 point, List<Vector3> vertexs ){
+		// Crossings are counted left and right of the point on the horizontal line through it.
+		// Only x and z are used.
+		int intersectionCountOdd = 0 ;
+		int intersectionCountEven = 0 ;
+		int j = 1;
+		for ( int i = 0; i < vertexs.Count; i ++ ) {
+			if ( i == vertexs.Count - 1 ) {
+				j = -i ;
+			}
+			// The half-open z test counts a vertex shared by two edges only once.
+			if ( ( point.z >= vertexs [i].z && point.z < vertexs [i + j].z ) || ( point.z < vertexs [i].z && point.z >= vertexs [i + j].z ) ) {
+				Vector3 direction = vertexs [i + j] - vertexs[i] ;
+				if (direction.x == 0) {
+					if (vertexs [i].x < point.x) {
+						intersectionCountOdd++;
+						continue;
+					} else if (vertexs [i].x == point.x) {
+						continue;
+					} else {
+						intersectionCountEven++;
+						continue;
+					}
+				}else{
+					direction = direction.normalized;
+				}
+				float k = direction.z / direction.x;
+				float offset = vertexs [i].z - k * vertexs [i].x;
+				// This is the x where the edge meets the point's z line.
+				if ((point.z - offset) / k < point.x) {
+					intersectionCountOdd++;
+				} else if((point.z - offset) / k == point.x){
+					continue;
+				} else {
+					intersectionCountEven++;
+				}
+			}
+		}
+		// An odd count on either side means inside. Crossings exactly at the point are not
+		// counted.
+		if ( intersectionCountOdd % 2 != 0 || intersectionCountEven % 2 != 0 ) {
+			return true;
+		} else {
+			return false;
+		}
+	}
 }
