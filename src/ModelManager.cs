@@ -80,6 +80,17 @@ public class ModelManager : MonoBehaviour {
 		EventCenter.AddListener (EventDefine.BackAni, BackStartAniPlay);
 	}
 	/// <summary>
+	/// Opens the exhibit that scene 0 handed over through Data (Tiaozhuan), once.
+	/// </summary>
+	void Start()
+	{
+		if (Data.Instance.isNav)
+		{
+			Data.Instance.isNav = false;
+			StartToExhibits (Data.Instance.data);
+		}
+	}
+	/// <summary>
 	/// Listeners are added in Awake but removed in OnDisable, so re-enabling this object does not
 	/// register them again.
 	/// </summary>
