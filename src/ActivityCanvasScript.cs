@@ -27,7 +27,7 @@ public class ActivityCanvasScript : MonoBehaviour
         transform.DOPunchScale(new Vector3(1.5f, 1.5f, 0), 1.5f, 1, 1);
     }
 
-    private void OnEnable()
+    private void Start()
     {
         // targetTime must hold a space before the time part: "X 14:30" becomes "14:30:00", parsed
         // as that time today.

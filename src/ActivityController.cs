@@ -48,7 +48,8 @@ public class ActivityController : MonoBehaviour
             // remaining events.
             prefabs.localPosition = new Vector3(int.Parse(date[1][i]["active_m_x"].ToString()),
                 int.Parse(date[1][i]["active_m_y"].ToString()), int.Parse(date[1][i]["active_m_z"].ToString()));
-            // The fields are assigned after Instantiate, on the marker's ActivityCanvasScript.
+            // The fields are assigned after Instantiate; the marker's ActivityCanvasScript reads them in
+            // its Start, before its first Update.
             prefabs.GetComponent<ActivityCanvasScript>().targetTime = date[1][i]["active_date"].ToString();
             prefabs.GetComponent<ActivityCanvasScript>().title = date[1][i]["cate_name"].ToString();
             prefabs.GetComponent<ActivityCanvasScript>().name = date[1][i]["active_name"].ToString();

@@ -24,7 +24,7 @@ public class LoadImage : MonoBehaviour
     public void load(string path)
     {
         List<string> allPath = new List<string>();
-        string allowPicType = "*.BMP|*.JPG|*.GIF|*.PNG";                                //需要加载的图片格式
+        string allowPicType = "*.bmp|*.jpg|*.gif|*.png";                                //需要加载的图片格式
         string[] pic_arr = allowPicType.Split('|');
         for (int i = 0; i < pic_arr.Length; i++)
         {
@@ -53,7 +53,7 @@ public class LoadImage : MonoBehaviour
     public int Num(string path)
     {
         int num = 0;
-        string allowPicType = "*.BMP|*.JPG|*.GIF|*.PNG";
+        string allowPicType = "*.bmp|*.jpg|*.gif|*.png";
         string[] pic_arr = allowPicType.Split('|');
         for (int i = 0; i < pic_arr.Length; i++)
         {
