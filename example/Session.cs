@@ -186,7 +186,8 @@ public class Session
         Image image = t.GetComponent<Image>();
         if (image != null)
         {
-            line.Append(" image=").Append(image.sprite == null ? "none" : image.sprite.name + " " + image.sprite.rect.width + "x" + image.sprite.rect.height)
+            string sprite = image.sprite == null ? "none" : (image.sprite.name + " ").TrimStart() + image.sprite.rect.width + "x" + image.sprite.rect.height;
+            line.Append(" image=").Append(sprite)
                 .Append(" alpha=").Append(Show(image.color.a));
         }
         CanvasGroup group = t.GetComponent<CanvasGroup>();

@@ -117,13 +117,20 @@ namespace UnityEngine
     public class TrailRenderer : Renderer
     {
         public readonly List<Vector3> points = new List<Vector3>();
+        Vector3? seen;
 
         public void Clear() { points.Clear(); }
 
-        internal void Record()
+        /// <summary>Each frame: a trail starts where its object was when it begins to move.</summary>
+        internal void Record(bool active)
         {
             Vector3 p = transform.position;
-            if (points.Count == 0 || Vector3.Distance(points[points.Count - 1], p) > 1e-4f) points.Add(p);
+            if (active && seen.HasValue && Vector3.Distance(seen.Value, p) > 1e-4f)
+            {
+                if (points.Count == 0) points.Add(seen.Value);
+                points.Add(p);
+            }
+            seen = active ? p : (Vector3?)null;
         }
     }
 

@@ -108,9 +108,9 @@ namespace UnityEngine
             {
                 if (mb.started && Running(mb)) Call(mb, "LateUpdate");
             }
-            foreach (var trail in AllTransforms().Select(t => t.GetComponent<TrailRenderer>()).Where(r => r != null && r.gameObject.activeInHierarchy))
+            foreach (var trail in AllTransforms().Select(t => t.GetComponent<TrailRenderer>()).Where(r => r != null))
             {
-                trail.Record();
+                trail.Record(trail.gameObject.activeInHierarchy);
             }
             foreach (var timer in timers.Where(t => t.due <= Time.time).OrderBy(t => t.due).ToList())
             {
