@@ -10,8 +10,8 @@ using StbImageSharp;
 namespace UnityEngine
 {
     public enum KeyCode { A, G, H, I, L, M, N, O, P, Q, Z, Alpha0, Alpha7, Alpha8, Alpha9, Space, F5, UpArrow, DownArrow }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum ForceMode { Acceleration }
 
     public struct Touch
     {
