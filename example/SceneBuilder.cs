@@ -113,8 +113,9 @@ public static class SceneBuilder
             navObjects[i + 3] = Route(Add(floor, second[i]).transform, second[i]);
         }
         Add(bulidModel, "New Pf");
+        // 1/1 and 1/5 start inactive; the scripts list the routes as 1/1, 2/2, 3/3, 3/4, 1/5, 2/6.
         navObjects[0].SetActive(false);
-        navObjects[3 + 0].SetActive(false);
+        navObjects[3].SetActive(false);
         navObjects = new[] { navObjects[0], navObjects[1], navObjects[2], navObjects[5], navObjects[3], navObjects[4] };
 
         var wayLine = Add(model, "WayLine", typeof(ShowWayLineScript)).transform;
