@@ -8,8 +8,7 @@ using UnityEngine;
     public class Tools_F1
     {
         /// <summary>
-        /// Per-edge k and b, filled by the first PolygonLineIsCross call and reused by edge index
-        /// afterwards; every later outline must match the first in count and order.
+        /// Per-edge k and b, rebuilt from the outline passed on each PolygonLineIsCross call.
         /// </summary>
         private static List<Dictionary<string, float>> VertextsEquation = new List<Dictionary<string, float>>();
 
@@ -42,7 +41,7 @@ using UnityEngine;
             // Idie steps to the next vertex; on the last one it is -i, so i + Idie wraps to 0 and
             // closes the outline, e.g. 3 + (-3) = 0.
             int Idie = 1;
-            if (VertextsEquation.Count == 0)//只运行一次
+            VertextsEquation.Clear();
             {
                 for (int i = 0; i < _vertexs.Count; i++)
                 {
@@ -60,7 +59,8 @@ using UnityEngine;
                     else
                     {
                         // The unit vector keeps the raw edge's ratio: (0,0,0) to (2,0,1) gives k =
-                        // 0.5, b = 0. Vertical edges keep k = 0, b = 0.
+                        // 0.5, b = 0. Vertical edges keep k = 0, b = 0 and are told apart by
+                        // their equal x.
                         k = t1.z / t1.x;
                         b = _vertexs[i].z - k * _vertexs[i].x;
                     }
@@ -85,9 +85,9 @@ using UnityEngine;
                 }
                 // Edge ends on opposite sides of the query line, or on it, give a product of zero
                 // or less.
-                if ((_vertexs[i].z - (k1 * _vertexs[i].x + b1)) * (_vertexs[i + Idie].z - (k1 * _vertexs[i + Idie].x + b1)) <= 0)
+                if (t.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i + Idie].x - _line[0].x) <= 0 : (_vertexs[i].z - (k1 * _vertexs[i].x + b1)) * (_vertexs[i + Idie].z - (k1 * _vertexs[i + Idie].x + b1)) <= 0)
                 {
-                    if (VertextsEquation[i]["k"] == 0)
+                    if (_vertexs[i + Idie].x == _vertexs[i].x)
                     {
                         if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0)
                         {

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 
 public class Tools_F11{
 	/// <summary>
-	/// One edge line z = k*x + b per vertex, built on the first PolygonLineIsCross call and reused
-	/// by every later call.
+	/// One edge line z = k*x + b per vertex, rebuilt on each PolygonLineIsCross call.
 	/// </summary>
 	private static List<Dictionary<string,float>> VertextsEquation = new List<Dictionary<string,float>>();
 	public static List<T> CopyList<T>(List<T> origin){
@@ -16,12 +15,12 @@ public class Tools_F11{
 	}
 
 	/// <summary>
-	/// The edge cache is filled only while empty, so every call must pass the same vertex list in
-	/// the same order.
+	/// The edge lines are rebuilt from the vertex list passed on each call.
 	/// </summary>
 	public static bool PolygonLineIsCross(List<Vector3> _line,List<Vector3> _vertexs){
 		int j = 1;
-		if (VertextsEquation.Count == 0) {
+		VertextsEquation.Clear();
+		{
 			for(int i =0;i<_vertexs.Count;i++){
 				// The last vertex pairs with vertex 0: with 4 vertices, i=3 gives j=-3 and i+j=0.
 				if(i==_vertexs.Count-1){
@@ -52,10 +51,10 @@ public class Tools_F11{
 
 			// A product of zero or less means the edge's ends lie on opposite sides of the
 			// segment's line, or on it.
-			if((_vertexs[i].z - (k1*_vertexs[i].x+b1))*(_vertexs[i+j].z - (k1*_vertexs[i+j].x+b1))<=0){//包含等于
+			if(dir2.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i+j].x - _line[0].x) <= 0 : (_vertexs[i].z - (k1*_vertexs[i].x+b1))*(_vertexs[i+j].z - (k1*_vertexs[i+j].x+b1))<=0){//包含等于
 				//在直线的两侧
-				if(VertextsEquation[i]["k"]==0){
-					// An edge stored with k of 0 is checked by x alone: the segment's ends must
+				if(_vertexs[i+j].x == _vertexs[i].x){
+					// An edge whose ends share x is checked by x alone: the segment's ends must
 					// lie on either side of the edge's x.
 					if((_line[0].x - _vertexs[i].x)*(_line[1].x - _vertexs[i].x)<=0){//考虑临界值（等于0情况）
 						return true;

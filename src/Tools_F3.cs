@@ -4,8 +4,7 @@ using UnityEngine;
 public class Tools_F3
 {
     /// <summary>
-    /// Edge slope and intercept cache. It is filled on the first PolygonLineIsCross call and never
-    /// cleared, so every call must pass that same polygon.
+    /// Edge slopes and intercepts, rebuilt from the polygon passed on each PolygonLineIsCross call.
     /// </summary>
     private static List<Dictionary<string, float>> VertextsEquation = new List<Dictionary<string, float>>();
     /// <summary>
@@ -25,8 +24,8 @@ public class Tools_F3
         // At the last vertex, inext becomes -i, so i + inext wraps to 0 and closes the polygon.
         // With 4 vertices, i = 3 pairs with 0.
         int inext = 1;
-        //把现有线转换成方程式(只需执行一次即可)
-        if (VertextsEquation.Count == 0)
+        //把现有线转换成方程式(每次按传入的多边形)
+        VertextsEquation.Clear();
         {
             for (int i = 0; i < _vertexs.Count; i++)
             {
@@ -62,13 +61,13 @@ public class Tools_F3
             }
             // Skip edges whose two ends lie strictly on the same side of the line through _line.
             // Touching counts as straddling.
-            if (!((_vertexs[i].z - (dk * _vertexs[i].x + db)) * (_vertexs[i + inext].z - (dk * _vertexs[i + inext].x + db)) <= 0))
+            if (!(d.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i + inext].x - _line[0].x) <= 0 : (_vertexs[i].z - (dk * _vertexs[i].x + db)) * (_vertexs[i + inext].z - (dk * _vertexs[i + inext].x + db)) <= 0))
             {
                 continue;
             }
-            // An edge stored with k = 0 is tested only by whether the line's ends sit on opposite
+            // An edge whose ends share x is tested only by whether the line's ends sit on opposite
             // sides of the vertex's x.
-            if (VertextsEquation[i]["k"] == 0)
+            if (_vertexs[i + inext].x == _vertexs[i].x)
             {
                 if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0)
                 {

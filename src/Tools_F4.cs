@@ -33,9 +33,8 @@ public class Tools_F4 {
         // The vertices form a closed polygon. For the last index the offset becomes -i, so the
         // edge wraps back to vertex 0: with 4 vertices the edges are 0-1, 1-2, 2-3 and 3-0.
         int nextPointNum = 1;
-        // Edge lines z = k*x + b are built only while the static cache is empty, so the cache
-        // persists across calls.
-        if (VertextsEquation.Count == 0)
+        // Edge lines z = k*x + b are rebuilt from _vertexs on every call.
+        VertextsEquation.Clear();
         {
             for (int i = 0; i < _vertexs.Count; i++)
             {
@@ -77,11 +76,11 @@ public class Tools_F4 {
             }
             // A product that is zero or negative means the edge's two ends lie on opposite sides
             // of the segment's line, or on it.
-            if ((_vertexs[i].z - (line_k * _vertexs[i].x + line_b)) * (_vertexs[i + nextPointNum].z - (line_k * _vertexs[i + nextPointNum].x + line_b)) <= 0)
+            if (lineRoad.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i + nextPointNum].x - _line[0].x) <= 0 : (_vertexs[i].z - (line_k * _vertexs[i].x + line_b)) * (_vertexs[i + nextPointNum].z - (line_k * _vertexs[i + nextPointNum].x + line_b)) <= 0)
             {
-                // Edges stored with k = 0 are tested by whether the segment's x range spans the
+                // Edges whose ends share x are tested by whether the segment's x range spans the
                 // vertex x.
-                if (VertextsEquation[i]["k"] == 0)
+                if (_vertexs[i + nextPointNum].x == _vertexs[i].x)
                 {
                     if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0)
                     {

@@ -4,8 +4,7 @@ using UnityEngine;
 public class Tools_F6 {
 
 	/// <summary>
-	/// Holds the edge line equations. It is filled only on the first PolygonLineIsCross call and
-	/// reused for every later polygon.
+	/// Holds the edge line equations, rebuilt on each PolygonLineIsCross call.
 	/// </summary>
 	private static List<Dictionary<string, float>> VertextsEquation = new List<Dictionary<string, float>>();
 
@@ -27,7 +26,8 @@ public class Tools_F6 {
         // At the last vertex the offset becomes -i, so the closing edge returns to vertex 0; with
         // 4 vertices, 3 + (-3) = 0.
         int line_start = 1;
-        if (VertextsEquation.Count == 0) {
+        VertextsEquation.Clear();
+        {
             for (int l_i = 0; l_i < _vertexs.Count; l_i++) {
                 if (l_i == _vertexs.Count - 1) {
                     line_start = -l_i;
@@ -35,8 +35,7 @@ public class Tools_F6 {
                 Vector3 l_dir = (_vertexs[l_i + line_start] - _vertexs[l_i]).normalized;
                 float l_k = 0;
                 float l_b = 0;
-                // Vertical edges keep k = 0, and the crossing test reads k == 0 as a vertical
-                // edge.
+                // Vertical edges keep k = 0; the crossing test tells them by their equal x.
                 if (l_dir.x == 0) {//竖线
                     
                 }
@@ -60,10 +59,10 @@ public class Tools_F6 {
             }//顺时针转化过去
             // A product of 0 or less means the edge's two ends lie on opposite sides of the
             // segment's line, or on it.
-            if ((_vertexs[i].z - (k * _vertexs[i].x + b)) * (_vertexs[i + line_start].z - (k * _vertexs[i + line_start].x + b)) <= 0) {
-                // The segment's ends must then straddle the edge's line too. For k == 0 only x is
-                // compared.
-                if (VertextsEquation[i]["k"] == 0) {
+            if (dir.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i + line_start].x - _line[0].x) <= 0 : (_vertexs[i].z - (k * _vertexs[i].x + b)) * (_vertexs[i + line_start].z - (k * _vertexs[i + line_start].x + b)) <= 0) {
+                // The segment's ends must then straddle the edge's line too. For a vertical edge
+                // only x is compared.
+                if (_vertexs[i + line_start].x == _vertexs[i].x) {
                     if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0) {
                         return true;
                     }

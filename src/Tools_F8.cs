@@ -15,9 +15,9 @@ public class Tools_F8 {
 	//线段是否和多边形相交
 	public static bool PolygonLineIsCross(List<Vector3> _line, List<Vector3> _vertexs ){
 		int j = 1 ;
-		// The edge lines are cached in a static list filled only on the first call. Later calls
-		// reuse the edges of the first polygon passed.
-		if (VertextsEquation.Count == 0) {
+		// The edge lines are rebuilt from the polygon passed on every call.
+		VertextsEquation.Clear();
+		{
 			for (int i = 0; i < _vertexs.Count; i++) {
 				// j = -i makes i + j wrap to 0, closing the polygon. With 4 vertices, i = 3 pairs
 				// with vertex 0.
@@ -27,8 +27,8 @@ public class Tools_F8 {
 				Vector3 direction = (_vertexs [i + j] - _vertexs [i]).normalized;
 				float k = 0f;
 				float b = 0f;
-				// A vertical edge is stored with k = 0 and b = 0, and the crossing test below
-				// reads k == 0 as vertical.
+				// A vertical edge is stored with k = 0 and b = 0; the crossing test below tells
+				// it by its equal x.
 				if (direction.x == 0f) {
 
 				} else {
@@ -51,8 +51,8 @@ public class Tools_F8 {
 			}
 			// A product <= 0 means the edge's endpoints lie on opposite sides of the segment's
 			// line, or on it.
-			if ( ( _vertexs[i].z - ( k_ * _vertexs[i].x + b_ ) ) * ( _vertexs[i+j].z - ( k_ * _vertexs[i+j].x + b_ ) ) <= 0f ) {
-				if ( VertextsEquation [i] ["k"] == 0f ) {
+			if ( direction_.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i+j].x - _line[0].x) <= 0 : ( _vertexs[i].z - ( k_ * _vertexs[i].x + b_ ) ) * ( _vertexs[i+j].z - ( k_ * _vertexs[i+j].x + b_ ) ) <= 0f ) {
+				if ( _vertexs[i+j].x == _vertexs[i].x ) {
 					// For a vertical edge, the segment's x-range must span the edge's x.
 					if ( ( _line[0].x - _vertexs[i].x ) * ( _line[1].x - _vertexs[i].x ) <= 0 ) {
 						return true ;

@@ -16,9 +16,9 @@ public class Tools_F9 {
 	//线段是否和多边形相交
 	public static bool PolygonLineIsCross(List<Vector3> _line, List<Vector3> _vertexs ){
 		int j = 1 ;
-		// Edge equations are cached statically on the first call. Every later call uses those
-		// edges whatever _vertexs holds.
-		if (VertextsEquation.Count == 0) {
+		// Edge equations are rebuilt from _vertexs on every call.
+		VertextsEquation.Clear();
+		{
 			for (int i = 0; i < _vertexs.Count; i++) {
 				if (i == _vertexs.Count - 1) {
 					// i + j wraps to 0 at the last vertex, so with 5 vertices edge 4 runs to
@@ -28,7 +28,7 @@ public class Tools_F9 {
 				Vector3 direction = (_vertexs [i + j] - _vertexs [i]).normalized;
 				float k = 0f;
 				float b = 0f;
-				// A vertical edge keeps k = 0 and b = 0, which the test below treats as vertical.
+				// A vertical edge keeps k = 0 and b = 0, the test below tells it by its equal x.
 				if (direction.x == 0f) {
 
 				} else {
@@ -50,8 +50,8 @@ public class Tools_F9 {
 				j = -i;
 			}
 			// A product <= 0 means the edge's endpoints straddle or touch the segment's line.
-			if ( ( _vertexs[i].z - ( k_ * _vertexs[i].x + b_ ) ) * ( _vertexs[i+j].z - ( k_ * _vertexs[i+j].x + b_ ) ) <= 0f ) {
-				if ( VertextsEquation [i] ["k"] == 0f ) {
+			if ( direction_.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i+j].x - _line[0].x) <= 0 : ( _vertexs[i].z - ( k_ * _vertexs[i].x + b_ ) ) * ( _vertexs[i+j].z - ( k_ * _vertexs[i+j].x + b_ ) ) <= 0f ) {
+				if ( _vertexs[i+j].x == _vertexs[i].x ) {
 					if ( ( _line[0].x - _vertexs[i].x ) * ( _line[1].x - _vertexs[i].x ) <= 0 ) {
 						return true ;
 					}

@@ -39,24 +39,6 @@ public class RuleTests : SceneTest
                                             && m.GetParameters()[0].ParameterType == args[0].GetType()).Invoke(target, args);
     }
 
-    /// <summary>
-    /// Each family's Tools caches the first outline's edges; a test of its own outline starts and
-    /// ends with that cache empty, so the scenes' routes keep theirs.
-    /// </summary>
-    static void WithFreshEdges(int f, Action test)
-    {
-        var cache = (IList)Family("Tools", f).GetField("VertextsEquation", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        cache.Clear();
-        try
-        {
-            test();
-        }
-        finally
-        {
-            cache.Clear();
-        }
-    }
-
     [Theory]
     [MemberData(nameof(Families))]
     public void PointsInsideTheOutlineAndOutsideItsNotch(int f)
@@ -73,12 +55,15 @@ public class RuleTests : SceneTest
     public void SegmentsCrossTheWallOnlyAcrossTheNotch(int f)
     {
         Type tools = Family("Tools", f);
-        WithFreshEdges(f, () =>
-        {
-            Assert.True((bool)Call(tools, null, "PolygonLineIsCross", L(2, 8), L(8, 2), Outline));
-            Assert.False((bool)Call(tools, null, "PolygonLineIsCross", L(2, 8), L(2, 2), Outline));
-            Assert.False((bool)Call(tools, null, "PolygonLineIsCross", L(3, 3), L(8, 2), Outline));
-        });
+        Assert.True((bool)Call(tools, null, "PolygonLineIsCross", L(2, 8), L(8, 2), Outline));
+        Assert.False((bool)Call(tools, null, "PolygonLineIsCross", L(2, 8), L(2, 2), Outline));
+        Assert.False((bool)Call(tools, null, "PolygonLineIsCross", L(3, 3), L(8, 2), Outline));
+        // Then a U along the axes, with more corners: a vertical segment up into the notch's
+        // floor crosses it, one that slants below it does not.
+        var u = new List<Vector3> { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 10), new Vector3(7, 0, 10),
+                                    new Vector3(7, 0, 3), new Vector3(3, 0, 3), new Vector3(3, 0, 10), new Vector3(0, 0, 10) };
+        Assert.True((bool)Call(tools, null, "PolygonLineIsCross", new Vector3(5, 0, 1), new Vector3(5, 0, 5), u));
+        Assert.False((bool)Call(tools, null, "PolygonLineIsCross", new Vector3(8, 0, 1), new Vector3(6, 0, 2), u));
     }
 
     [Theory]
@@ -86,16 +71,13 @@ public class RuleTests : SceneTest
     public void RouteBendsThroughTheWaypointAndGoesStraightWhenClear(int f)
     {
         Type type = Family("NavTree", f);
-        WithFreshEdges(f, () =>
-        {
-            object tree = Activator.CreateInstance(type, Outline, new List<Vector3> { L(3.5f, 3.5f) });
-            Call(type, tree, "SetTargetNode", L(8, 2));
-            Call(type, tree, "UpdateNavTree", L(2, 8));
-            FieldInfo next = type.GetField("nextPoint");
-            Near(L(3.5f, 3.5f), (Vector3)next.GetValue(tree));
-            Call(type, tree, "UpdateNavTree", L(2, 2));
-            Near(L(8, 2), (Vector3)next.GetValue(tree));
-        });
+        object tree = Activator.CreateInstance(type, Outline, new List<Vector3> { L(3.5f, 3.5f) });
+        Call(type, tree, "SetTargetNode", L(8, 2));
+        Call(type, tree, "UpdateNavTree", L(2, 8));
+        FieldInfo next = type.GetField("nextPoint");
+        Near(L(3.5f, 3.5f), (Vector3)next.GetValue(tree));
+        Call(type, tree, "UpdateNavTree", L(2, 2));
+        Near(L(8, 2), (Vector3)next.GetValue(tree));
     }
 
     [Fact]
