@@ -56,7 +56,7 @@ public class NavTree_F10  {
 
 		// Rebuilds only when the target changed since the last build; otherwise the stored path is
 		// just trimmed.
-		if(navPosition != targetNode.value) {
+		if(rootNode == null || navPosition != targetNode.value) {
 			// The root is not in m_all_NavNode, so it only appears as a parent; FindBestPath stops
 			// there.
 			rootNode = new NavTreeNode_F10(root);
@@ -72,6 +72,7 @@ public class NavTree_F10  {
 	private void ClearParentNode() {
 		for(int i = 0; i < m_all_NavNode.Count; i++) {
 			m_all_NavNode[i].parents.Clear();
+			m_all_NavNode[i].nodeList.Clear();
 		}
 	}
 
@@ -85,6 +86,8 @@ public class NavTree_F10  {
             return;
         }
 
+        // A node is expanded once a build: expanding it again could go round a loop for ever.
+        if (root.HasNextNode()) return;
         List<NavTreeNode_F10> connedtedNavNodeList = FindConnectedPoint(root);
 
         for (int i = 0; i < connedtedNavNodeList.Count; i++) {
@@ -187,7 +190,7 @@ public class NavTree_F10  {
         if (bestPath.Count > 2 && !Tools_F10.PolygonLineIsCross(selfPoint, bestPath[2], this.obstaclePoint)) {
             bestPath.RemoveAt(1);
         }
-        else {
+        else if (bestPath.Count > 1) {
             nextPoint = bestPath[1];
         }
         return nextPoint;
@@ -203,27 +206,30 @@ public class NavTree_F10  {
         }
         // Appended target first; recursion ends at a node with no parents, such as the root.
         this.bestPath.Add(node.value);
-        if(node.parents == null) {
+        if(node.parents == null || node.parents.Count == 0) {
             return;
         }
         if (node.parents.Count == 1) {
             FindBestPath(node.parents[0]);
         }
         else {
-            // Every parent passing the check below appends its own branch to bestPath.
+            // The parent that is also a parent of all the others is walked, skipping them;
+            // failing that, the first parent, which reached this node first.
             for (int i = 0; i < node.parents.Count; i++) {
                 bool bIsReturn = true;
-                for (int j = 0; j < node.parents.Count && j != i; j++) {
-                    if (node.parents[j].parents.Contains(node.parents[i])) {//如果 i 节点的父节点 为 j节点中的父节点继续运行
-                          bIsReturn = true;
+                for (int j = 0; j < node.parents.Count; j++) {
+                    if (j == i || node.parents[j].parents.Contains(node.parents[i])) {//如果 i 节点的父节点 为 j节点中的父节点继续运行
+                          continue;
                     } else {
                         bIsReturn = false;
                     }
                 }
                 if (bIsReturn) {
                     FindBestPath(node.parents[i]);
+                    return;
                 }
             }
+            FindBestPath(node.parents[0]);
         }
     }
     #endregion

@@ -88,7 +88,7 @@ public class NavTree_F12  {
 		}
 
 		// The graph and path are rebuilt only when the target has moved since the last build.
-		if (navPosition!=targetNode.value)
+		if (rootNode == null || navPosition != targetNode.value)
 		{
 			// The start node is not in m_all_NavNode, so nothing links to it and the backward walk
 			// ends there.
@@ -116,6 +116,7 @@ public class NavTree_F12  {
 		for (int i = 0; i < m_all_NavNode.Count; i++)
 		{
 			m_all_NavNode[i].parents.Clear();
+			m_all_NavNode[i].nodeList.Clear();
 		}
 	}
 
@@ -129,6 +130,8 @@ public class NavTree_F12  {
 			return;
 		}
 
+		// A node is expanded once a build: expanding it again could go round a loop for ever.
+		if (root.HasNextNode()) return;
 		List<NavTreeNode_F12> ps = FindConnectedPoint(root);
 
 		for (int i = 0; i < ps.Count; i++)
@@ -254,7 +257,7 @@ public class NavTree_F12  {
 			return;
 		}
 		bestPath.Add(node.value);
-		if (node.parents == null)
+		if (node.parents == null || node.parents.Count == 0)
 			return;
 		if (node.parents.Count == 1)
 		{
@@ -266,13 +269,13 @@ public class NavTree_F12  {
 			for (int i = 0; i < node.parents.Count; i++)
 			{
 				bool ispreferred = true;
-				// The inner loop stops when j reaches i, so only earlier parents are checked and
-				// the last check decides; parents[0] is always followed.
-				for (int j = 0; j < node.parents.Count && j != i; j++)
+				// The parent that is also a parent of all the others is walked, skipping them;
+				// failing that, the first parent, which reached this node first.
+				for (int j = 0; j < node.parents.Count; j++)
 				{
-					if (node.parents[j].parents.Contains(node.parents[i]))
+					if (j == i || node.parents[j].parents.Contains(node.parents[i]))
 					{
-						ispreferred = true;
+						continue;
 					}
 					else
 					{
@@ -282,8 +285,10 @@ public class NavTree_F12  {
 				if (ispreferred)
 				{
 					FindBestPath(node.parents[i]);
+					return;
 				}
 			}
+			FindBestPath(node.parents[0]);
 		}
 	}
 

@@ -94,7 +94,7 @@ public class NavTree_F3
         }
 
         // navPosition is the target of the last build; an unchanged target reuses bestPath.
-        if (navPosition != targetNode.value)
+        if (rootNode == null || navPosition != targetNode.value)
         {
             rootNode = new NavTreeNode_F3(root);
             // Parent lists must start empty because the builder uses them to decide which
@@ -114,6 +114,7 @@ public class NavTree_F3
         for (int i = 0; i < m_all_NavNode.Count; i++)
         {
             m_all_NavNode[i].parents.Clear();
+            m_all_NavNode[i].nodeList.Clear();
         }
     }
 
@@ -128,6 +129,8 @@ public class NavTree_F3
             return;
         }
 
+        // A node is expanded once a build: expanding it again could go round a loop for ever.
+        if (root.HasNextNode()) return;
         List<NavTreeNode_F3> list = FindConnectedPoint(root);
 
         // All neighbours are linked before any recursion, so each already lists this node as a
@@ -271,13 +274,12 @@ public class NavTree_F3
 
         bestPath.Add(node.value);
 
-        if (node.parents == null)
+        if (node.parents == null || node.parents.Count == 0)
         {
             return;
         }
 
-        // The root has an empty parents list, so the walk ends there with the loop below running
-        // no times.
+        // The root has an empty parents list, so the walk ends at the check above.
         if (node.parents.Count == 1)
         {
             FindBestPath(node.parents[0]);
@@ -288,14 +290,13 @@ public class NavTree_F3
             for (int i = 0; i < node.parents.Count; i++)
             {
                 bool isBest = true;
-                // The loop stops once j reaches i: for i = 0 no check runs; for later i only j = i
-                // - 1 decides isBest. Every parent judged best is walked, each appending its
-                // branch.
-                for (int j = 0; j < node.parents.Count && j != i; j++)
+                // The parent that is also a parent of all the others is walked, skipping them;
+                // failing that, the first parent, which reached this node first.
+                for (int j = 0; j < node.parents.Count; j++)
                 {
-                    if (node.parents[j].parents.Contains(node.parents[i]))
+                    if (j == i || node.parents[j].parents.Contains(node.parents[i]))
                     {
-                        isBest = true;
+                        continue;
                     }
                     else
                     {
@@ -306,16 +307,18 @@ public class NavTree_F3
                 if (isBest)
                 {
                     FindBestPath(node.parents[i]);
+                    return;
                 }
             }
+            FindBestPath(node.parents[0]);
         }
 
     }
 }
 
 /// <summary>
-/// Links are one-way. parents gets no duplicates and is cleared before each build; nodeList may
-/// hold duplicates and is not cleared.
+/// Links are one-way. parents gets no duplicates and is cleared before each build; so is nodeList,
+/// which may hold duplicates within one build.
 /// </summary>
 public class NavTreeNode_F3
 {

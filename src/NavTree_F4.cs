@@ -85,7 +85,7 @@ public class NavTree_F4
 		}
 		////如果当前目标点不等于之前的目标点，重建寻路树
 
-		if (navPosition != targetNode.value)
+		if (rootNode == null || navPosition != targetNode.value)
 		{
 			// Reached only when the target has changed since the last build; otherwise the stored
 			// path is reused and only trimmed.
@@ -113,6 +113,7 @@ public class NavTree_F4
 		for (int i = 0; i < m_all_NavNode.Count; i++)
 		{
 			m_all_NavNode[i].parents.Clear();
+			m_all_NavNode[i].nodeList.Clear();
 		}
 	}
 
@@ -128,6 +129,8 @@ public class NavTree_F4
 		}
 
 		// Root is not in m_all_NavNode, so it never shows up as a connection of another node.
+		// A node is expanded once a build: expanding it again could go round a loop for ever.
+		if (root.HasNextNode()) return;
 		List<NavTreeNode_F4> nodes = FindConnectedPoint(root);
 
 		if (nodes.Count == 0)
@@ -210,7 +213,7 @@ public class NavTree_F4
 
 		for (int i = 0; i < root.nodeList.Count; i++)
 		{
-			FindTarget(root.nodeList[i], target);
+			FindNode(root.nodeList[i], target);
 		}
 	}
 
@@ -290,7 +293,7 @@ public class NavTree_F4
 
 		bestPath.Add(node.value);
 
-		if (node.parents == null)
+		if (node.parents == null || node.parents.Count == 0)
 		{
 			return;
 		}
@@ -300,18 +303,18 @@ public class NavTree_F4
 		}
 		else
 		{
-			// With several parents, every parent whose isRepeat ends true is walked, appending its
-			// chain after the previous one.
+			// With several parents, the one that is also a parent of all the others is walked;
+			// failing that, the first parent, which reached this node first.
 			for (int i = 0; i < node.parents.Count; i++)
 			{
 				bool isRepeat = true;
 
-				for (int j = 0; j < node.parents.Count && j != i; j++)
+				for (int j = 0; j < node.parents.Count; j++)
 				{
 
-					if (node.parents[j].parents.Contains(node.parents[i]))
+					if (j == i || node.parents[j].parents.Contains(node.parents[i]))
 					{
-						isRepeat = true;
+						continue;
 					}
 					else
 					{
@@ -323,8 +326,10 @@ public class NavTree_F4
 				if (isRepeat)
 				{
 					FindBestPath(node.parents[i]);
+					return;
 				}
 			}
+			FindBestPath(node.parents[0]);
 		}
 	}
 

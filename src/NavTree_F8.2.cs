@@ -65,7 +65,7 @@ public class NavTree_F8 {
             return;
         }
         //目标点发生变化的话，重新寻路
-        if (navPosition != targetNode.value) {
+        if (rootNode == null || navPosition != targetNode.value) {
             // Replans only when the target differs from the last planned one. Otherwise the stored
             // path keeps being trimmed.
             rootNode = new NavTreeNode_F8(root); //init root Node            
@@ -87,6 +87,7 @@ public class NavTree_F8 {
         for (int i = 0; i < m_all_NavNode.Count; i++)
         {
             m_all_NavNode[i].parents.Clear();
+            m_all_NavNode[i].nodeList.Clear();
         }
     }
 
@@ -96,6 +97,8 @@ public class NavTree_F8 {
             return;
         }
         //查找root的联通节点
+        // A node is expanded once a build: expanding it again could go round a loop for ever.
+        if (root.HasNextNode()) return;
         List<NavTreeNode_F8> connectedPoint = FindConnectedPoint(root);
         //对于找到的联通点
         for (int i = 0; i < connectedPoint.Count; i++) {
@@ -187,7 +190,7 @@ public class NavTree_F8 {
         {
             bestPath.RemoveAt(1);
         }
-        else
+        else if (bestPath.Count > 1)
         {
             nextPoint = bestPath[1];
         }
@@ -199,7 +202,7 @@ public class NavTree_F8 {
         if (node == null) return;
         bestPath.Add(node.value);
         //记录下来,直到根节点为止
-        if (node.parents == null) {
+        if (node.parents == null || node.parents.Count == 0) {
             return;
         }
         if (node.parents.Count == 1) {
@@ -208,11 +211,11 @@ public class NavTree_F8 {
         else {
             for (int i = 0; i < node.parents.Count; i++) {
                 bool next = true;
-                for (int k = 0; k < node.parents.Count && k != i; k++)
+                for (int k = 0; k < node.parents.Count; k++)
                 {
-                    if (node.parents[k].parents.Contains(node.parents[i]))
+                    if (k == i || node.parents[k].parents.Contains(node.parents[i]))
                     {
-                        next = true;
+                        continue;
                     }
                     else
                     {
@@ -221,8 +224,10 @@ public class NavTree_F8 {
                 }
                 if (next) {
                     FindBestPath(node.parents[i]);
+                    return;
                 }
             }
+            FindBestPath(node.parents[0]);
         }
     }
 }

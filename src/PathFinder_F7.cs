@@ -79,7 +79,7 @@ public class NavTree_F7
 
 
         //仅挪动目标执行更新导航树和计算路径
-        if (navPosition != targetNode.value)
+        if (rootNode == null || navPosition != targetNode.value)
         {
             // The tree is rebuilt only when the target has moved since the last build. The root is
             // a fresh node outside m_all_NavNode, so no waypoint links back to it.
@@ -101,6 +101,7 @@ public class NavTree_F7
         for (int i = 0; i < m_all_NavNode.Count; i++)
         {
             m_all_NavNode[i].parents.Clear();
+            m_all_NavNode[i].nodeList.Clear();
         }
     }
 
@@ -112,6 +113,8 @@ public class NavTree_F7
             Debug.LogError("NavTree->Please init targetNode! targetNode is null");
             return;
         }
+        // A node is expanded once a build: expanding it again could go round a loop for ever.
+        if (root.HasNextNode()) return;
         List<NavTreeNode_F7> connectedPoint = FindConnectedPoint(root);
 
         //路径树 无法建立闭环
@@ -255,7 +258,7 @@ public class NavTree_F7
         // Positions are added target first. A node with no parents, such as the root, ends the
         // walk.
         bestPath.Add(node.value);//添加当前节点坐标
-        if (node.parents == null)
+        if (node.parents == null || node.parents.Count == 0)
         {
             return;
         }
@@ -269,11 +272,11 @@ public class NavTree_F7
             for (int i = 0; i < node.parents.Count; i++)
             {
                 bool isri = true;
-                for (int j = 0; j < node.parents.Count && j != i; j++)
+                for (int j = 0; j < node.parents.Count; j++)
                 {
-                    if (node.parents[j].parents.Contains(node.parents[i]))
+                    if (j == i || node.parents[j].parents.Contains(node.parents[i]))
                     {
-                        isri = true;
+                        continue;
                     }
                     else
                     {
@@ -283,8 +286,10 @@ public class NavTree_F7
                 if (isri)
                 {
                     FindBestPath(node.parents[i]);
+                    return;
                 }
             }
+            FindBestPath(node.parents[0]);
         }
     }
 }

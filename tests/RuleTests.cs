@@ -31,6 +31,10 @@ public class RuleTests : SceneTest
 
     static readonly List<Vector3> Outline = new List<Vector3> { L(0, 0), L(10, 0), L(10, 4), L(4, 4), L(4, 10), L(0, 10) };
 
+    /// <summary>A U along the axes: the notch (3..7, 3..10) is cut out of (0..10, 0..10).</summary>
+    static readonly List<Vector3> U = new List<Vector3> { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 10), new Vector3(7, 0, 10),
+                                                          new Vector3(7, 0, 3), new Vector3(3, 0, 3), new Vector3(3, 0, 10), new Vector3(0, 0, 10) };
+
     static Type Family(string kind, int f) { return typeof(ModelManager).Assembly.GetType(kind + "_F" + f); }
 
     static object Call(Type type, object target, string method, params object[] args)
@@ -58,26 +62,42 @@ public class RuleTests : SceneTest
         Assert.True((bool)Call(tools, null, "PolygonLineIsCross", L(2, 8), L(8, 2), Outline));
         Assert.False((bool)Call(tools, null, "PolygonLineIsCross", L(2, 8), L(2, 2), Outline));
         Assert.False((bool)Call(tools, null, "PolygonLineIsCross", L(3, 3), L(8, 2), Outline));
-        // Then a U along the axes, with more corners: a vertical segment up into the notch's
-        // floor crosses it, one that slants below it does not.
-        var u = new List<Vector3> { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 10), new Vector3(7, 0, 10),
-                                    new Vector3(7, 0, 3), new Vector3(3, 0, 3), new Vector3(3, 0, 10), new Vector3(0, 0, 10) };
-        Assert.True((bool)Call(tools, null, "PolygonLineIsCross", new Vector3(5, 0, 1), new Vector3(5, 0, 5), u));
-        Assert.False((bool)Call(tools, null, "PolygonLineIsCross", new Vector3(8, 0, 1), new Vector3(6, 0, 2), u));
+        // Then the U, with more corners: a vertical segment up into the notch's floor crosses it,
+        // one that slants below it does not.
+        Assert.True((bool)Call(tools, null, "PolygonLineIsCross", new Vector3(5, 0, 1), new Vector3(5, 0, 5), U));
+        Assert.False((bool)Call(tools, null, "PolygonLineIsCross", new Vector3(8, 0, 1), new Vector3(6, 0, 2), U));
     }
 
     [Theory]
     [MemberData(nameof(Families))]
     public void RouteBendsThroughTheWaypointAndGoesStraightWhenClear(int f)
     {
+        // The outline moved so that the target stands at the world's origin.
         Type type = Family("NavTree", f);
-        object tree = Activator.CreateInstance(type, Outline, new List<Vector3> { L(3.5f, 3.5f) });
+        object tree = Activator.CreateInstance(type, Outline.Select(p => p - L(8, 2)).ToList(), new List<Vector3> { L(-4.5f, 1.5f) });
+        Call(type, tree, "SetTargetNode", Vector3.zero);
+        Call(type, tree, "UpdateNavTree", L(-6, 6));
+        FieldInfo next = type.GetField("nextPoint");
+        Near(L(-4.5f, 1.5f), (Vector3)next.GetValue(tree));
+        Call(type, tree, "UpdateNavTree", L(-6, 0));
+        Near(Vector3.zero, (Vector3)next.GetValue(tree));
+    }
+
+    [Theory]
+    [MemberData(nameof(Families))]
+    public void RouteThatNoWaypointReachesLeavesTheNextPointAlone(int f)
+    {
+        Type type = Family("NavTree", f);
+        FieldInfo next = type.GetField("nextPoint");
+        object tree = Activator.CreateInstance(type, Outline, new List<Vector3> { L(1, 9) });
         Call(type, tree, "SetTargetNode", L(8, 2));
         Call(type, tree, "UpdateNavTree", L(2, 8));
-        FieldInfo next = type.GetField("nextPoint");
-        Near(L(3.5f, 3.5f), (Vector3)next.GetValue(tree));
-        Call(type, tree, "UpdateNavTree", L(2, 2));
-        Near(L(8, 2), (Vector3)next.GetValue(tree));
+        Assert.Equal(Vector3.zero, (Vector3)next.GetValue(tree));
+        // Waypoints in U's left arm, one of whose sight lines grazes the notch's corner.
+        tree = Activator.CreateInstance(type, U, new List<Vector3> { new Vector3(2.7f, 0, 8.7f), new Vector3(3.1f, 0, 1.1f), new Vector3(0.7f, 0, 0.4f) });
+        Call(type, tree, "SetTargetNode", new Vector3(8.5f, 0, 9));
+        Call(type, tree, "UpdateNavTree", new Vector3(1.5f, 0, 9));
+        Assert.Equal(Vector3.zero, (Vector3)next.GetValue(tree));
     }
 
     [Fact]
