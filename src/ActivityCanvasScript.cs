@@ -29,6 +29,8 @@ public class ActivityCanvasScript : MonoBehaviour
 
     private void Start()
     {
+        // A placeholder marker (BackImage hidden) has no event time to count down to.
+        if (!backImage.gameObject.activeSelf) return;
         // targetTime must hold a space before the time part: "X 14:30" becomes "14:30:00", parsed
         // as that time today.
         string[] str = targetTime.Split(' ');

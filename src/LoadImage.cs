@@ -24,12 +24,12 @@ public class LoadImage : MonoBehaviour
     public void load(string path)
     {
         List<string> allPath = new List<string>();
-        string allowPicType = "*.bmp|*.jpg|*.gif|*.png";                                //需要加载的图片格式
+        string allowPicType = "*.jpg|*.png";                                //需要加载的图片格式
         string[] pic_arr = allowPicType.Split('|');
         for (int i = 0; i < pic_arr.Length; i++)
         {
-            // Results are grouped by pattern in the order BMP, JPG, GIF, PNG, so allTex2d follows
-            // that grouping rather than file names.
+            // Only JPG and PNG, the formats Texture2D.LoadImage decodes. Results are grouped by
+            // pattern, JPG then PNG, so allTex2d follows that grouping rather than file names.
             string[] dir = Directory.GetFiles(path, pic_arr[i]);                        //搜寻目录下的所有图片
             for (int j = 0; j < dir.Length; j++)                                        //获取该目录下所有指定类型的图片dir.length
             {
@@ -53,7 +53,7 @@ public class LoadImage : MonoBehaviour
     public int Num(string path)
     {
         int num = 0;
-        string allowPicType = "*.bmp|*.jpg|*.gif|*.png";
+        string allowPicType = "*.jpg|*.png";
         string[] pic_arr = allowPicType.Split('|');
         for (int i = 0; i < pic_arr.Length; i++)
         {
@@ -70,7 +70,7 @@ public class LoadImage : MonoBehaviour
     {
         int num = 0;
         DirectoryInfo folder = new DirectoryInfo(path);
-        // Counts every file of any type, unlike Num, which counts only the four image patterns.
+        // Counts every file of any type, unlike Num, which counts only the two image patterns.
         foreach (FileInfo file in folder.GetFiles())
         {
             num++;
@@ -94,11 +94,13 @@ public class LoadImage : MonoBehaviour
     //加载图片流
     private static byte[] getImageByte(string imagePath)
     {
-        // Reads the whole file into memory. FileMode.Open throws if the path does not exist.
-        FileStream fileStream = new FileStream(imagePath, FileMode.Open); //创建文件流
-        byte[] imageByte = new byte[fileStream.Length];                   //创建文件长度缓冲区
-        fileStream.Read(imageByte, 0, imageByte.Length);                  //读取文件
-        fileStream.Close();                                               //释放文件读取流
-        return imageByte;
+        // Reads the whole file into memory, read-only. FileMode.Open throws if the path does not
+        // exist; the stream is closed even when reading throws.
+        using (FileStream fileStream = new FileStream(imagePath, FileMode.Open, FileAccess.Read)) //创建文件流
+        {
+            byte[] imageByte = new byte[fileStream.Length];                   //创建文件长度缓冲区
+            fileStream.Read(imageByte, 0, imageByte.Length);                  //读取文件
+            return imageByte;
+        }
     }
 }

@@ -91,10 +91,9 @@ public class ModelManager : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Listeners are added in Awake but removed in OnDisable, so re-enabling this object does not
-	/// register them again.
+	/// Listeners are added in Awake and removed when this object is destroyed.
 	/// </summary>
-	void OnDisable()
+	void OnDestroy()
 	{
 		EventCenter.RemoveListener (EventDefine.startAni, StartButtonAniPlay);
 		EventCenter.RemoveListener (EventDefine.F1EnterAni, Floor1EnterAniPlay);

@@ -6,6 +6,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using UnityEngine.SceneManagement;
+using System.Globalization;
 
 /// <summary>
 /// Turns a JSON route request into a floor camera move, start and end markers and an animated path.
@@ -58,7 +59,7 @@ public class NewFunction : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.I))
         {
-            NewNav("{\"end\":\"-9140,-3735,0\",\"end_icon\":\"https://www.venue.example/uploadfiles/common/20190722/201907221312115850.png\",\"floor\":1,\"man_use\":3,\"my\":\"我的位置\",\"start\":\"-12825,2927,0\",\"start_icon\":\"https://www.venue.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到扶梯下楼\",\"type\":1,\"woman_use\":9,\"woman_all\":19,\"man_all\":19}");
+            NewNav("{\"end\":\"-9140,-3735,0\",\"end_icon\":\"https://www.venue.example/uploadfiles/common/20190722/201907221312115850.png\",\"floor\":1,\"man_use\":3,\"my\":\"我的位置\",\"start\":\"-12825,2927,0\",\"start_icon\":\"https://www.venue.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到扶梯下楼\",\"type\":1,\"woman_use\":9,\"woman_all\":19,\"man_all\":19,\"man_all_bc\":19,\"man_use_bc\":19}");
         }
         
         if (Input.GetKeyDown(KeyCode.O))
@@ -90,14 +91,14 @@ public class NewFunction : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Alpha9))
         {
-            NewNav("{\"end\":\"-9848,5413,500\",\"end_icon\":\"https://www.venue.example/uploadfiles/common/20190722/201907221312115850.png\",\"floor\":3,\"man_use\":3,\"my\":\"我的位置\",\"start\":\"-9600,-7242,500\",\"start_icon\":\"https://www.venue.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到扶梯下楼\",\"type\":2,\"woman_use\":9,\"woman_all\":19,\"man_all\":19}");
+            NewNav("{\"end\":\"-9848,5413,500\",\"end_icon\":\"https://www.venue.example/uploadfiles/common/20190722/201907221312115850.png\",\"floor\":3,\"man_use\":3,\"my\":\"我的位置\",\"start\":\"-9600,-7242,500\",\"start_icon\":\"https://www.venue.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到扶梯下楼\",\"type\":2,\"woman_use\":9,\"woman_all\":19,\"man_all\":19,\"man_all_bc\":19,\"man_use_bc\":19}");
         }
     }
 
     public void fxxkTest()
     {
         NewNav(
-            "{\"end\":\"-5581,-6761,-240\",\"end_icon\":\"https://www.venue.example/uploadfiles/common/20190722/201907221312272789.png\",\"floor\":2,\"my\":\"我的位置\",\"start\":\"2633,-4867,-240\",\"start_icon\":\"https://www.venue.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到\",\"type\":1}");
+            "{\"end\":\"-5581,-6761,-240\",\"end_icon\":\"https://www.venue.example/uploadfiles/common/20190722/201907221312272789.png\",\"floor\":2,\"man_use\":-1,\"my\":\"我的位置\",\"start\":\"2633,-4867,-240\",\"start_icon\":\"https://www.venue.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到\",\"type\":1}");
     }
     
     
@@ -230,13 +231,13 @@ public class NewFunction : MonoBehaviour
         // "start" and "end" are three comma-separated numbers in the nav object's local space. For
         // example, "-9140,-3735,0" becomes (-9140, -3735, 0). Fewer than three parts throws.
         string[] startNode = data["start"].ToString().Split(',');
-        navObject.Find("DrawPoint").localPosition = new Vector3(float.Parse(startNode[0]), float.Parse(startNode[1]),
-            float.Parse(startNode[2]));
+        navObject.Find("DrawPoint").localPosition = new Vector3(float.Parse(startNode[0], CultureInfo.InvariantCulture), float.Parse(startNode[1], CultureInfo.InvariantCulture),
+            float.Parse(startNode[2], CultureInfo.InvariantCulture));
 
         // Kept so that ChangeNavActive can place DrawPoint at the start again after its one-second
         // delay.
-        startPos = new Vector3(float.Parse(startNode[0]), float.Parse(startNode[1]),
-            float.Parse(startNode[2]));
+        startPos = new Vector3(float.Parse(startNode[0], CultureInfo.InvariantCulture), float.Parse(startNode[1], CultureInfo.InvariantCulture),
+            float.Parse(startNode[2], CultureInfo.InvariantCulture));
           
         string[] targetPos = data["end"].ToString().Split(',');
 
@@ -249,11 +250,11 @@ public class NewFunction : MonoBehaviour
                 {
                     case 1:
                         navObject.Find("DrawPoint").GetComponent<AutoNav_F5>().targetPos = new Vector3(
-                            float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
+                            float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
                         break;
                     case 2:
                         navObject.Find("DrawPoint").GetComponent<AutoNav_F10>().targetPos = new Vector3(
-                            float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
+                            float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
                         break;
                 }
 
@@ -263,7 +264,7 @@ public class NewFunction : MonoBehaviour
                 {
                     case 1:
                         navObject.Find("DrawPoint").GetComponent<AutoNav_F7>().targetPos = new Vector3(
-                            float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
+                            float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
                         break;
                     case 2:
                         // If the assignment to AutoNav_F12 throws, the target is written to
@@ -272,12 +273,12 @@ public class NewFunction : MonoBehaviour
                         try
                         {
                             navObject.Find("DrawPoint").GetComponent<AutoNav_F12>().targetPos = new Vector3(
-                                float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
+                                float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
                         }
                         catch (System.Exception)
                         {
                             navObject.Find("DrawPoint").GetComponent<AutoNav_F11>().targetPos = new Vector3(
-                                float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
+                                float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
                         }
 
 
@@ -290,11 +291,11 @@ public class NewFunction : MonoBehaviour
                 {
                     case 1:
                         navObject.Find("DrawPoint").GetComponent<AutoNav_F6>().targetPos = new Vector3(
-                            float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
+                            float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
                         break;
                     case 2:
                         navObject.Find("DrawPoint").GetComponent<AutoNav_F8>().targetPos = new Vector3(
-                            float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
+                            float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
                         break;
                 }
 
@@ -330,8 +331,8 @@ public class NewFunction : MonoBehaviour
 
         // Start marker: it shows the start icon, and its count panel is always hidden.
         Transform tempS = Instantiate(wayCanvas, navObject);
-        tempS.localPosition = new Vector3(float.Parse(startNode[0]), float.Parse(startNode[1]),
-            float.Parse(startNode[2]));
+        tempS.localPosition = new Vector3(float.Parse(startNode[0], CultureInfo.InvariantCulture), float.Parse(startNode[1], CultureInfo.InvariantCulture),
+            float.Parse(startNode[2], CultureInfo.InvariantCulture));
 
         tempS.GetComponent<WayCanvasScript>().url = data["start_icon"].ToString();
 
@@ -339,7 +340,7 @@ public class NewFunction : MonoBehaviour
 
         // End marker: its count panel is filled from the restroom fields below.
         Transform temp = Instantiate(wayCanvas, navObject);
-        temp.localPosition = new Vector3(float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
+        temp.localPosition = new Vector3(float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
 
         temp.GetComponent<WayCanvasScript>().url = data["end_icon"].ToString();
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class ReadXML  {
 	XmlDocument doc ;
@@ -33,14 +34,14 @@ public class ReadXML  {
 		XmlNode secuNode = root.SelectSingleNode("/Info");
 		XmlNodeList secuItemList = secuNode.ChildNodes;
 
-		// Parsing uses the device's current culture.
+		// Numbers are read with a dot as the decimal point, whatever the device's locale.
 		textInfo.floorNum =  int.Parse((secuItemList [0].Attributes [0]).InnerText);
 
-		textInfo.x =  float.Parse((secuItemList [0].Attributes [1]).InnerText);
+		textInfo.x =  float.Parse((secuItemList [0].Attributes [1]).InnerText, CultureInfo.InvariantCulture);
 
-		textInfo.y =  float.Parse((secuItemList [0].Attributes [2]).InnerText);
+		textInfo.y =  float.Parse((secuItemList [0].Attributes [2]).InnerText, CultureInfo.InvariantCulture);
 
-		textInfo.z =  float.Parse((secuItemList [0].Attributes [3]).InnerText);
+		textInfo.z =  float.Parse((secuItemList [0].Attributes [3]).InnerText, CultureInfo.InvariantCulture);
 
 		return textInfo;
 	}
@@ -59,11 +60,11 @@ public class ReadXML  {
 
 			pointInfos [i].floorNum =  int.Parse((secuItemList [i].Attributes [0]).InnerText);
 
-			pointInfos [i].x = float.Parse((secuItemList [i].Attributes [1]).InnerText);
+			pointInfos [i].x = float.Parse((secuItemList [i].Attributes [1]).InnerText, CultureInfo.InvariantCulture);
 
-			pointInfos [i].y = float.Parse((secuItemList [i].Attributes [2]).InnerText);
+			pointInfos [i].y = float.Parse((secuItemList [i].Attributes [2]).InnerText, CultureInfo.InvariantCulture);
 
-			pointInfos [i].z = float.Parse((secuItemList [i].Attributes [3]).InnerText);
+			pointInfos [i].z = float.Parse((secuItemList [i].Attributes [3]).InnerText, CultureInfo.InvariantCulture);
 
 		}
 		return pointInfos;

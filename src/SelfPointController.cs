@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using System.Globalization;
 
 
 public class SelfPointController : MonoBehaviour {
@@ -33,10 +34,10 @@ public class SelfPointController : MonoBehaviour {
 	/// under floor index 2.
 	/// </summary>
 	public void ShowSelfPoint (string point ){
-		x = float.Parse (point.Split(',')[0]) ;
-		y = float.Parse (point.Split(',')[1]) ;
-		z = float.Parse (point.Split(',')[2]) ;
-		floor = float.Parse (point.Split(',')[3]) ;
+		x = float.Parse (point.Split(',')[0], CultureInfo.InvariantCulture) ;
+		y = float.Parse (point.Split(',')[1], CultureInfo.InvariantCulture) ;
+		z = float.Parse (point.Split(',')[2], CultureInfo.InvariantCulture) ;
+		floor = float.Parse (point.Split(',')[3], CultureInfo.InvariantCulture) ;
 		// Floor 1 maps to index 0 and 2 to index 1. Any other value maps to index 2.
 		if (floor == 1) {
 			GameController.instance.floorNum = 0;

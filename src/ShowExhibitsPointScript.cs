@@ -2,6 +2,7 @@ using DG.Tweening;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 /// <summary>
 /// Places exhibit markers under the per-floor "Exhibits" containers of the building model and
@@ -75,11 +76,11 @@ public class ShowExhibitsPointScript : MonoBehaviour {
                 prefabs = Instantiate(exhibitsPre, floorModel2);
             }
 
-            // The coordinates are local to the floor container, and float.Parse uses the current
-            // culture, so a comma-decimal locale can misread or reject "1.5".
-            prefabs.transform.localPosition = new Vector3(float.Parse(data[1][i]["m_x"].ToString()),
-                                                         float.Parse(data[1][i]["m_y"].ToString()),
-                                                           float.Parse(data[1][i]["m_z"].ToString()));
+            // The coordinates are local to the floor container, read with a dot as the decimal
+            // point whatever the device's locale.
+            prefabs.transform.localPosition = new Vector3(float.Parse(data[1][i]["m_x"].ToString(), CultureInfo.InvariantCulture),
+                                                         float.Parse(data[1][i]["m_y"].ToString(), CultureInfo.InvariantCulture),
+                                                           float.Parse(data[1][i]["m_z"].ToString(), CultureInfo.InvariantCulture));
             // This variant hides the count badge; ShowExhibittionNum shows it instead.
             prefabs.transform.Find("Image").gameObject.SetActive(false);
             prefabs.GetComponent<ExhibitsPointButtonScript>().url0 = data[1][i]["icon_unselect"].ToString();
@@ -102,9 +103,9 @@ public class ShowExhibitsPointScript : MonoBehaviour {
         } else {
             prefabs = Instantiate(exhibitsPre, floorModel2);
         }
-        prefabs.transform.localPosition = new Vector3(float.Parse(date["m_x"].ToString()),
-                                                     float.Parse(date["m_y"].ToString()),
-                                                       float.Parse(date["m_z"].ToString()));
+        prefabs.transform.localPosition = new Vector3(float.Parse(date["m_x"].ToString(), CultureInfo.InvariantCulture),
+                                                     float.Parse(date["m_y"].ToString(), CultureInfo.InvariantCulture),
+                                                       float.Parse(date["m_z"].ToString(), CultureInfo.InvariantCulture));
         prefabs.transform.Find("Image").gameObject.SetActive(false);
         prefabs.GetComponent<ExhibitsPointButtonScript>().url0 = date["icon_selected"].ToString();
         prefabs.GetComponent<ExhibitsPointButtonScript>().isButton = true;
@@ -133,9 +134,9 @@ public class ShowExhibitsPointScript : MonoBehaviour {
                 prefabs = Instantiate(exhibitsPre, floorModel2);
             }
 
-            prefabs.transform.localPosition = new Vector3(float.Parse(data[1][i]["m_x"].ToString()),
-                                                         float.Parse(data[1][i]["m_y"].ToString()),
-                                                          float.Parse(data[1][i]["m_z"].ToString()));
+            prefabs.transform.localPosition = new Vector3(float.Parse(data[1][i]["m_x"].ToString(), CultureInfo.InvariantCulture),
+                                                         float.Parse(data[1][i]["m_y"].ToString(), CultureInfo.InvariantCulture),
+                                                          float.Parse(data[1][i]["m_z"].ToString(), CultureInfo.InvariantCulture));
             prefabs.transform.Find("Image").gameObject.SetActive(true);
             // The count text is copied as-is from "exhibt_num"; the key spelling must match the
             // JSON.
@@ -284,9 +285,9 @@ public class ShowExhibitsPointScript : MonoBehaviour {
             FPanelScript.ShowButtonImage(2);
             floorModel2.parent.parent.GetComponent<ModelController>().enabled = true;
         }
-        prefab.transform.localPosition = new Vector3(float.Parse(data["m_x"].ToString()),
-                                                      float.Parse(data["m_y"].ToString()),
-                                                      float.Parse(data["m_z"].ToString()));
+        prefab.transform.localPosition = new Vector3(float.Parse(data["m_x"].ToString(), CultureInfo.InvariantCulture),
+                                                      float.Parse(data["m_y"].ToString(), CultureInfo.InvariantCulture),
+                                                      float.Parse(data["m_z"].ToString(), CultureInfo.InvariantCulture));
         prefab.GetComponent<ExhibitsPointButtonScript>().url0 = data["icon_selected"].ToString();
         prefab.GetComponent<ExhibitsPointButtonScript>().isButton = true;
         prefab.GetComponent<ExhibitsPointButtonScript>().button.onClick.RemoveAllListeners();

@@ -1,5 +1,6 @@
 using LitJson;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Moves the "Line" trail through the cached route points, one segment per step, to draw the path.
@@ -32,7 +33,7 @@ public class ShowWayLineScript : MonoBehaviour {
         for (int i = 0; i < points.Length; i++) {
             string pos = data["route"]["Position"][i].ToString();
             string[] posArr = pos.Split(',');
-            points[i] = new Vector3(float.Parse(posArr[0]), float.Parse(posArr[1]), float.Parse(posArr[2]));
+            points[i] = new Vector3(float.Parse(posArr[0], CultureInfo.InvariantCulture), float.Parse(posArr[1], CultureInfo.InvariantCulture), float.Parse(posArr[2], CultureInfo.InvariantCulture));
         }
         floorPanelWay.LineButtonClick();
         // Jumps to the start point before isDraw turns on, so the trail does not draw a stroke
@@ -56,9 +57,9 @@ public class ShowWayLineScript : MonoBehaviour {
             // Each segment takes about one second whatever its length, since the step is the whole
             // segment vector times deltaTime.
             line.localPosition += (points[n + 1] - points[n]) * Time.deltaTime;
-            // A 0.1 threshold snaps the line onto the point before the next segment starts; a step
-            // longer than 0.1 per frame could jump past the point.
-            if (Vector3.Distance(line.localPosition, points[n + 1]) < 0.1f) {
+            // The line snaps onto the point within 0.1 of it, or once it has gone the segment's
+            // length, so a long step cannot jump past the point.
+            if (Vector3.Distance(line.localPosition, points[n + 1]) < 0.1f || Vector3.Distance(line.localPosition, points[n]) >= Vector3.Distance(points[n], points[n + 1])) {
                 line.localPosition = points[n + 1];
                 n++;
             }

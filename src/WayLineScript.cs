@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using LitJson;
 using UnityEngine.UI;
+using System.Globalization;
 //这是用于画线的功能脚本
 public class WayLineScript : MonoBehaviour
 {
@@ -105,26 +106,26 @@ public class WayLineScript : MonoBehaviour
         string[] startPoss = data["start"].ToString().Split(',');
         // Coordinates arrive as "x,y,z" strings in local space, for example "2633,-4867,-240";
         // fewer than three parts throws IndexOutOfRangeException.
-        navObject.Find("DrawPoint").localPosition = new Vector3(float.Parse(startPoss[0]), float.Parse(startPoss[1]), float.Parse(startPoss[2]));
+        navObject.Find("DrawPoint").localPosition = new Vector3(float.Parse(startPoss[0], CultureInfo.InvariantCulture), float.Parse(startPoss[1], CultureInfo.InvariantCulture), float.Parse(startPoss[2], CultureInfo.InvariantCulture));
         // Kept so ChangeNavActive and CloseLineReturePoint can move DrawPoint back to the start
         // later.
-        startPos= new Vector3(float.Parse(startPoss[0]), float.Parse(startPoss[1]), float.Parse(startPoss[2]));
+        startPos= new Vector3(float.Parse(startPoss[0], CultureInfo.InvariantCulture), float.Parse(startPoss[1], CultureInfo.InvariantCulture), float.Parse(startPoss[2], CultureInfo.InvariantCulture));
         //设置终点
         string[] endPoss= data["end"].ToString().Split(',');
         // The AutoNav component type must match the canvas chosen in DrawLine; the floorNum and
         // jsonType pairs map the same way there.
         if(GameController.instance.floorNum==0 && jsonType == 1)
-            navObject.Find("DrawPoint").GetComponent<AutoNav_F1>().targetPos = new Vector3(float.Parse(endPoss[0]), float.Parse(endPoss[1]), float.Parse(endPoss[2]));
+            navObject.Find("DrawPoint").GetComponent<AutoNav_F1>().targetPos = new Vector3(float.Parse(endPoss[0], CultureInfo.InvariantCulture), float.Parse(endPoss[1], CultureInfo.InvariantCulture), float.Parse(endPoss[2], CultureInfo.InvariantCulture));
         else if (GameController.instance.floorNum == 0 && jsonType == 2)
-            navObject.Find("DrawPoint").GetComponent<AutoNav_F9>().targetPos = new Vector3(float.Parse(endPoss[0]), float.Parse(endPoss[1]), float.Parse(endPoss[2]));
+            navObject.Find("DrawPoint").GetComponent<AutoNav_F9>().targetPos = new Vector3(float.Parse(endPoss[0], CultureInfo.InvariantCulture), float.Parse(endPoss[1], CultureInfo.InvariantCulture), float.Parse(endPoss[2], CultureInfo.InvariantCulture));
         else if (GameController.instance.floorNum == 1 && jsonType == 1)
-            navObject.Find("DrawPoint").GetComponent<AutoNav_F2>().targetPos = new Vector3(float.Parse(endPoss[0]), float.Parse(endPoss[1]), float.Parse(endPoss[2]));
+            navObject.Find("DrawPoint").GetComponent<AutoNav_F2>().targetPos = new Vector3(float.Parse(endPoss[0], CultureInfo.InvariantCulture), float.Parse(endPoss[1], CultureInfo.InvariantCulture), float.Parse(endPoss[2], CultureInfo.InvariantCulture));
         else if (GameController.instance.floorNum == 1 && jsonType == 2)
-            navObject.Find("DrawPoint").GetComponent<AutoNav_F11>().targetPos = new Vector3(float.Parse(endPoss[0]), float.Parse(endPoss[1]), float.Parse(endPoss[2]));
+            navObject.Find("DrawPoint").GetComponent<AutoNav_F11>().targetPos = new Vector3(float.Parse(endPoss[0], CultureInfo.InvariantCulture), float.Parse(endPoss[1], CultureInfo.InvariantCulture), float.Parse(endPoss[2], CultureInfo.InvariantCulture));
         else if (GameController.instance.floorNum == 2 && jsonType == 1)
-            navObject.Find("DrawPoint").GetComponent<AutoNav_F3>().targetPos = new Vector3(float.Parse(endPoss[0]), float.Parse(endPoss[1]), float.Parse(endPoss[2]));
+            navObject.Find("DrawPoint").GetComponent<AutoNav_F3>().targetPos = new Vector3(float.Parse(endPoss[0], CultureInfo.InvariantCulture), float.Parse(endPoss[1], CultureInfo.InvariantCulture), float.Parse(endPoss[2], CultureInfo.InvariantCulture));
         else if (GameController.instance.floorNum == 2 && jsonType == 2)
-            navObject.Find("DrawPoint").GetComponent<AutoNav_F4>().targetPos = new Vector3(float.Parse(endPoss[0]), float.Parse(endPoss[1]), float.Parse(endPoss[2]));
+            navObject.Find("DrawPoint").GetComponent<AutoNav_F4>().targetPos = new Vector3(float.Parse(endPoss[0], CultureInfo.InvariantCulture), float.Parse(endPoss[1], CultureInfo.InvariantCulture), float.Parse(endPoss[2], CultureInfo.InvariantCulture));
 
         //激活绘制线路
         Invoke("ChangeNavActive", 1f);
@@ -151,12 +152,12 @@ public class WayLineScript : MonoBehaviour
         // Both markers are instances of the same prefab under navObject, which gives them the
         // "(Clone)" name removed above on the next call.
         Transform origin = Instantiate(wayCanvas, navObject);
-        origin.transform.localPosition = new Vector3(float.Parse(startPoss[0]), float.Parse(startPoss[1]), float.Parse(startPoss[2]));
+        origin.transform.localPosition = new Vector3(float.Parse(startPoss[0], CultureInfo.InvariantCulture), float.Parse(startPoss[1], CultureInfo.InvariantCulture), float.Parse(startPoss[2], CultureInfo.InvariantCulture));
         origin.GetComponent<WayCanvasScript>().url = data["start_icon"].ToString();
         origin.GetComponent<WayCanvasScript>().kuang.gameObject.SetActive(false);
 
         Transform end = Instantiate(wayCanvas, navObject);
-        end.transform.localPosition = new Vector3(float.Parse(endPoss[0]), float.Parse(endPoss[1]), float.Parse(endPoss[2]));
+        end.transform.localPosition = new Vector3(float.Parse(endPoss[0], CultureInfo.InvariantCulture), float.Parse(endPoss[1], CultureInfo.InvariantCulture), float.Parse(endPoss[2], CultureInfo.InvariantCulture));
         end.GetComponent<WayCanvasScript>().url = data["end_icon"].ToString();
         // man_use "-1" means the destination is not a restroom, so the stall panel is hidden.
         if (data["man_use"].ToString()=="-1")
@@ -290,7 +291,7 @@ public class WayLineScript : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.N))
         {
             //自动扶梯
-            DrawLine("{\"end\":\"-14052,6790,-240\",\"end_icon\":\"https://www.venue-guide.example/uploadfiles/common/20190722/201907221312115850.png\",\"floor\":2,\"man_use\":3,\"my\":\"我的位置\",\"start\":\"-14386,6039,-240\",\"start_icon\":\"https://www.venue-guide.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到扶梯下楼\",\"type\":2,\"woman_use\":9}");
+            DrawLine("{\"end\":\"-14052,6790,-240\",\"end_icon\":\"https://www.venue-guide.example/uploadfiles/common/20190722/201907221312115850.png\",\"floor\":2,\"man_use\":3,\"my\":\"我的位置\",\"start\":\"-14386,6039,-240\",\"start_icon\":\"https://www.venue-guide.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到扶梯下楼\",\"type\":2,\"woman_use\":9,\"woman_all\":19,\"man_all\":19,\"man_all_bc\":19,\"man_use_bc\":19}");
 
         }
     }

@@ -23,6 +23,12 @@ public class JobTests : SceneTest
         Near(At("Model/Model1Point").position, At("Model/ModelController/1").position);
         Near(At("Model/Model3Point").position, At("Model/ModelController/3").position);
         Assert.False(At("Model/ModelController/BulidModel").gameObject.activeSelf);
+        // Turned off and on again, the model still answers the start button.
+        Do("click Canvas/FloorPanel/BackStaPanelButton", "wait 1");
+        At("Model").gameObject.SetActive(false);
+        At("Model").gameObject.SetActive(true);
+        Do("click Canvas/StartPanel/StartButton", "wait 1");
+        Near(At("Model/Model3Point").position, At("Model/ModelController/3").position);
     }
 
     [Fact]
@@ -270,6 +276,11 @@ public class JobTests : SceneTest
         Do("send NewFunction BackToStart");
         Assert.True(navObject == null);
         Assert.NotNull(At("Tiaozhuan"));
+        // The I sample: its end marker shows all three counts and its walk starts.
+        Do("key I", "wait 2");
+        navObject = At("Model/ModelController/BulidModel/1/1/NavObject");
+        Assert.True(navObject.gameObject.activeSelf);
+        Assert.Equal("便池空余：<color=#4a90e2>19</color> / 19", navObject.GetChild(2).Find("kuang/UrinalText").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -306,6 +317,17 @@ public class JobTests : SceneTest
         PointInfo[] exhibits = ReadXML.instance.ExhibitsPoint();
         Assert.Equal(2, exhibits.Length);
         Assert.Equal(new[] { 2f, 4337, -888, -240 }, new[] { exhibits[1].floorNum, exhibits[1].x, exhibits[1].y, exhibits[1].z });
+        // A device whose locale writes decimals with a comma reads the same numbers.
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(33.5f, ReadXML.instance.ExhibitsPoint()[0].x);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

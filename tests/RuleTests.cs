@@ -148,6 +148,7 @@ public class RuleTests : SceneTest
         Transform marker = At("Model/ModelController/2/2/Activity").GetChild(0);
         Assert.False(marker.Find("BackImage").gameObject.activeSelf);
         Assert.True(marker.Find("NullImage").gameObject.activeSelf);
+        Assert.DoesNotContain(Log, line => line.StartsWith("error:") && line.Contains("ActivityCanvasScript"));
     }
 
     [Fact]
@@ -208,9 +209,10 @@ public class RuleTests : SceneTest
             File.Copy(png, Path.Combine(dir, "0.png"));
             File.Copy(Path.Combine(Application.streamingAssetsPath, "Image/F0/Small/0.png"), Path.Combine(dir, "1.jpg"));
             File.WriteAllText(Path.Combine(dir, "notes.txt"), "not an image");
+            File.WriteAllBytes(Path.Combine(dir, "2.bmp"), new byte[] { (byte)'B', (byte)'M', 0, 0, 0, 0 });
             LoadImage loader = Get<LoadImage>("Images");
             Assert.Equal(2, loader.Num(dir));
-            Assert.Equal(3, loader.FileNum(dir));
+            Assert.Equal(4, loader.FileNum(dir));
             loader.load(dir);
             Assert.Equal(new[] { 4, 16 }, loader.allTex2d.Select(t => t.width));
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,10 +11,13 @@ using Xunit;
 public abstract class SceneTest
 {
     protected readonly Session session;
+    /// <summary>What the start printed during this test; each error is shown once a test.</summary>
+    protected readonly List<string> Log = new List<string>();
 
     protected SceneTest()
     {
-        Player.output = line => { };
+        Player.output = Log.Add;
+        ((HashSet<string>)typeof(Player).GetField("errorsShown", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         AndroidJavaObject.calls.Clear();
         session = new Session();
     }

@@ -145,11 +145,15 @@ namespace UnityEngine
             this.height = height;
         }
 
-        /// <summary>Decodes a PNG, JPG, BMP or GIF and takes the image's size.</summary>
+        /// <summary>
+        /// Decodes a PNG or JPG and takes the image's size; other data leaves an 8x8 placeholder,
+        /// as Unity's.
+        /// </summary>
         public bool LoadImage(byte[] data)
         {
             try
             {
+                if (!(data[0] == 0x89 && data[1] == 'P' || data[0] == 0xFF && data[1] == 0xD8)) throw new FormatException();
                 var image = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha);
                 width = image.Width;
                 height = image.Height;
@@ -157,6 +161,7 @@ namespace UnityEngine
             }
             catch (Exception)
             {
+                width = height = 8;
                 return false;
             }
         }

@@ -35,7 +35,8 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
 
         /// <summary>
-        /// Queued; the object goes at the end of the frame (OnDisable, then gone from its parent).
+        /// Queued; the object goes at the end of the frame (OnDisable, then gone from its parent,
+        /// then OnDestroy).
         /// </summary>
         public static void Destroy(Object obj)
         {

@@ -298,6 +298,10 @@ namespace UnityEngine
 
         static void MarkDestroyed(GameObject go)
         {
+            foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
+            {
+                if (mb.awoken) Call(mb, "OnDestroy");
+            }
             go.destroyed = true;
             foreach (var c in go.components) c.destroyed = true;
             foreach (var child in go.transform.children) MarkDestroyed(child.gameObject);
