@@ -24,7 +24,7 @@ public class LoadImage : MonoBehaviour
     public void load(string path)
     {
         List<string> allPath = new List<string>();
-        string allowPicType = "*.jpg|*.png";                                //需要加载的图片格式
+        string allowPicType = "*.jpg|*.png";                                            //需要加载的图片格式
         string[] pic_arr = allowPicType.Split('|');
         for (int i = 0; i < pic_arr.Length; i++)
         {
@@ -98,8 +98,8 @@ public class LoadImage : MonoBehaviour
         // exist; the stream is closed even when reading throws.
         using (FileStream fileStream = new FileStream(imagePath, FileMode.Open, FileAccess.Read)) //创建文件流
         {
-            byte[] imageByte = new byte[fileStream.Length];                   //创建文件长度缓冲区
-            fileStream.Read(imageByte, 0, imageByte.Length);                  //读取文件
+            byte[] imageByte = new byte[fileStream.Length];               //创建文件长度缓冲区
+            fileStream.Read(imageByte, 0, imageByte.Length);              //读取文件
             return imageByte;
         }
     }
