@@ -1,52 +1,44 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
+using System;
 
 /// <summary>
-/// Waypoint graph toward one target. The target node sits in m_all_NavNode, so the search reaches
-/// it like any other waypoint.
+/// Plans a route around one obstacle polygon. The start node stays out of m_all_NavNode, so no
+/// waypoint links back to it.
 /// </summary>
-public class NavTree_F6
-{
-    List<NavTreeNode_F6> m_all_NavNode = new List<NavTreeNode_F6>();
-    private List<Vector3> obstaclePoint;
-
-    private List<Vector3> m_navPoint;
-    private NavTreeNode_F6 targetNode;
-    private Vector3 navPosition;
+public class NavTree_F8 {
+    List<NavTreeNode_F8> m_all_NavNode = new List<NavTreeNode_F8>(); //nav point collection
+    List<Vector3> obstaclePoint;//障碍区域点[X顺时针]
+    List<Vector3> m_navPoint; //行走点
     List<Vector3> bestPath = new List<Vector3>();
-    private NavTreeNode_F6 rootNode;
+    NavTreeNode_F8 targetNode;
+    Vector3 navPosition;
+    NavTreeNode_F8 rootNode;
     public Vector3 nextPoint;
-
-
-    public NavTree_F6(NavTreeNode_F6 targetNode, List<Vector3> obstaclePoint)
-    {
+    public NavTree_F8(NavTreeNode_F8 targetNode, List<Vector3> obstaclePoint) {
         SetTargetNode(targetNode);
-        this.obstaclePoint = obstaclePoint;       
+        this.obstaclePoint = obstaclePoint;
     }
 
-    public NavTree_F6(NavTreeNode_F6 targetNode, List<Vector3> obstaclePoint, List<Vector3> navPoint)
-    {
+    public NavTree_F8(NavTreeNode_F8 targetNode, List<Vector3> obstaclePoint, List<Vector3> navPoint) {
         this.obstaclePoint = obstaclePoint;
         SetTargetNode(targetNode);
         InitNavNode(navPoint);
     }
 
-    public NavTree_F6(List<Vector3> obstaclePoint, List<Vector3> navPoint)
-    {
+    public NavTree_F8(List<Vector3> obstaclePoint, List<Vector3> navPoint) {
         this.obstaclePoint = obstaclePoint;
         InitNavNode(navPoint);
     }
 
-    private void SetTargetNode(NavTreeNode_F6 target)
+    /// <summary>
+    /// Keeps exactly one target in m_all_NavNode so waypoints can connect to it. A null target
+    /// leaves the current one in place.
+    /// </summary>
+    void SetTargetNode(NavTreeNode_F8 target)
     {
-        if (target == null)
-        {
-            return;
-        }
-        // Only one target may stay in the candidate list, so the old one is removed before the new
-        // one is added. A null target changes nothing.
+        if (target == null) return;
         if (m_all_NavNode.Count > 0 && m_all_NavNode.Contains(targetNode))
         {
             m_all_NavNode.Remove(targetNode);
@@ -54,49 +46,43 @@ public class NavTree_F6
         targetNode = target;
         m_all_NavNode.Add(targetNode);
     }
-    public void SetTargetNode(Vector3 target)
-    {
-        // The same position keeps the existing target node and its links.
-        if (targetNode!=null && target == targetNode.value)
-        {
-            return;
-        }
-        SetTargetNode(new NavTreeNode_F6(target));
-    }
 
     /// <summary>
-    /// 更新导航树
+    /// An unchanged position returns early, so UpdateNavTree keeps the current path.
     /// </summary>
-    public void UpdateNavTree(Vector3 root)
-    {
-        // targetNode must be set before this call. With a clear line to the target, no tree is
-        // built and the target itself becomes nextPoint.
-        if (!Tools_F6.PolygonLineIsCross(root, targetNode.value, obstaclePoint))
-        {
+    public void SetTargetNode(Vector3 target) {
+        if (targetNode != null && target == targetNode.value) {
+            return;
+        }
+        SetTargetNode(new NavTreeNode_F8(target));
+    }
+
+    public void UpdateNavTree(Vector3 root) {
+        //判断射线一段是否与障碍相交,没有相交的话，直接走向目标终点
+        if (!Tools_F8.PolygonLineIsCross(root, targetNode.value, obstaclePoint)) {
+            // Clear line of sight, so walk straight at the target and leave bestPath as it was.
             nextPoint = targetNode.value;
             return;
         }
-
-
-        //仅挪动目标执行更新导航树和计算路径
-        if (rootNode == null || navPosition != targetNode.value)
-        {
-            // The tree is rebuilt only when the target has moved since the last build. The root is
-            // a fresh node outside m_all_NavNode, so no waypoint links back to it.
-            rootNode = new NavTreeNode_F6(root);
-            // Old parent links must go first, because the build skips any node already listed as a
-            // parent.
+        //目标点发生变化的话，重新寻路
+        if (rootNode == null || navPosition != targetNode.value) {
+            // Replans only when the target differs from the last planned one. Otherwise the stored
+            // path keeps being trimmed.
+            rootNode = new NavTreeNode_F8(root); //init root Node            
+            // Stale parent links would make FindBestPath follow an earlier route.
             ClearParentNode();
+            //更新寻路树
             UpdateNavTree(rootNode);
+            //计算最佳路线，并且反转列表
             CreateBestPath();
-
-
         }
-
+        //保存目前寻路目标点
         navPosition = targetNode.value;
+        //计算下一个寻路点
         Cal_NextNavPoint(root);
     }
-    private void ClearParentNode()
+
+    void ClearParentNode()
     {
         for (int i = 0; i < m_all_NavNode.Count; i++)
         {
@@ -105,66 +91,52 @@ public class NavTree_F6
         }
     }
 
-
-    private void UpdateNavTree(NavTreeNode_F6 root)
-    {
-        if (targetNode == null)
-        {
+    void UpdateNavTree(NavTreeNode_F8 root) {
+        if (targetNode == null) {
             Debug.LogError("NavTree->Please init targetNode! targetNode is null");
             return;
         }
+        //查找root的联通节点
         // A node is expanded once a build: expanding it again could go round a loop for ever.
         if (root.HasNextNode()) return;
-        List<NavTreeNode_F6> connectedPoint = FindConnectedPoint(root);
-
-        //路径树 无法建立闭环
-        for (int i = 0; i < connectedPoint.Count; i++)
-        {
-            // A node never takes one of its own parents as a child, so two nodes never link each
-            // other both ways.
-            if (!root.parents.Contains(connectedPoint[i]))
-            {
+        List<NavTreeNode_F8> connectedPoint = FindConnectedPoint(root);
+        //对于找到的联通点
+        for (int i = 0; i < connectedPoint.Count; i++) {
+            if (!root.parents.Contains(connectedPoint[i])) {
                 root.AddNode(connectedPoint[i]);
             }
-
         }
-        for (int i = 0; i < connectedPoint.Count; i++)
-        {
-            if (!root.parents.Contains(connectedPoint[i]))
-            {
+        //深度递归获取联通点
+        for (int i = 0; i < connectedPoint.Count; i++) {
+            // Skipping root's parents keeps the recursion from walking back up the tree.
+            if (!root.parents.Contains(connectedPoint[i])) {
                 UpdateNavTree(connectedPoint[i]);
             }
         }
     }
 
 
-    /// <summary>
-    /// 初始化连通节点
-    /// </summary>
-    public void InitNavNode(List<Vector3> all_NavPoint)
-    {
+    public void InitNavNode(List<Vector3> all_NavPoint) {
         for (int i = 0; i < all_NavPoint.Count; i++)
         {
-            m_all_NavNode.Add(new NavTreeNode_F6(all_NavPoint[i]));
+            m_all_NavNode.Add(new NavTreeNode_F8(all_NavPoint[i]));
         }
     }
+
     /// <summary>
-    /// 查找临近的未被遮挡的点
+    /// The node itself is skipped by reference.
     /// </summary>
-    /// <param name="node">当前节点</param>
-    /// <returns>查找出的联通节点</returns>
-    public List<NavTreeNode_F6> FindConnectedPoint(NavTreeNode_F6 node)
-    {
-        List<NavTreeNode_F6> connectedPoint = new List<NavTreeNode_F6>();
-        // This is a reference comparison, so another node at the same position is still returned.
+    public List<NavTreeNode_F8> FindConnectedPoint(NavTreeNode_F8 node) {
+        List<NavTreeNode_F8> connectedPoint = new List<NavTreeNode_F8>();
         for (int i = 0; i < m_all_NavNode.Count; i++)
         {
+            //和自己的判断跳过
             if (m_all_NavNode[i] == node)
             {
                 continue;
             }
-            //判断目标点与当前节点线段是否穿过fangkuai
-            if (!Tools_F6.PolygonLineIsCross(node.value, m_all_NavNode[i].value, obstaclePoint))
+            
+            if (!Tools_F8.PolygonLineIsCross(node.value, m_all_NavNode[i].value, obstaclePoint))
             {
                 connectedPoint.Add(m_all_NavNode[i]);
             }
@@ -172,119 +144,85 @@ public class NavTree_F6
         return connectedPoint;
     }
 
-    private void FindNode(NavTreeNode_F6 root, Vector3 target)
-    {
-        if (root == null)
-        {
-            return;
-
-        }
-        // Later matches overwrite earlier ones, so the last match in depth-first order wins.
-        if (root.value == target)
-        {
+    void FindNode(NavTreeNode_F8 root, Vector3 target) {
+        if (root == null) return;
+        if (root.value == target) {
             targetNode = root;
         }
-        for (int i = 0; i < root.nodeList.Count; i++)
-        {
+        for (int i = 0; i < root.nodeList.Count; i++) {
             FindNode(root.nodeList[i], target);
         }
     }
 
-    /// <summary>
-    /// 查找目标点
-    /// </summary>
-    public NavTreeNode_F6 FindTarget(NavTreeNode_F6 root, Vector3 target)
-    {
-        // Cleared first so that null means no match. This also replaces the tree's own target.
+    public NavTreeNode_F8 FindTarget(NavTreeNode_F8 root, Vector3 target) {
+        // Overwrites the planner's own target, and a miss leaves it null.
         targetNode = null;
         FindNode(root, target);
         return targetNode;
     }
 
-
-    /// <summary>
-    /// 创建最优路径
-    /// </summary>
-    public List<Vector3> CreateBestPath()
-    {
-        if (targetNode == null)
-        {
+    public List<Vector3> CreateBestPath() {
+        if (targetNode == null) {
             return null;
         }
-
         bestPath.Clear();
-
+        // Parent links lead from the target to the start, so the list is reversed afterwards to
+        // run start-first.
         FindBestPath(targetNode);
-        // Reversed so index 0 is the start and the last entry is the target. Cal_NextNavPoint
-        // later trims this same list.
+        //路径数据反转
         bestPath.Reverse();
 
         return bestPath;
-
     }
+
     /// <summary>
-    /// 计算下一个导航点
+    /// 计算最近的寻路点
     /// </summary>
-    /// <param name="selfPoint">出发点</param>
-    public Vector3 Cal_NextNavPoint(Vector3 selfPoint)
-    {
+    public Vector3 Cal_NextNavPoint(Vector3 selfPoint) {
         if (bestPath == null)
         {
             Debug.LogError("bestPath is null,请先执行UpdateNavTree");
             return Vector3.zero;
         }
-
-        //优化查找更近的点
-        if (bestPath.Count > 2 && !Tools_F6.PolygonLineIsCross(selfPoint, bestPath[2], obstaclePoint))
+        // If the point after the next is already visible, the next one is dropped and nextPoint
+        // waits a call. For example, [start, A, B, target] becomes [start, B, target].
+        if (bestPath.Count > 2 && !Tools_F8.PolygonLineIsCross(selfPoint, bestPath[2], obstaclePoint))
         {
-            // Index 1 is the first waypoint. When index 2 is already visible from selfPoint, index
-            // 1 is dropped and nextPoint keeps its previous value for this call. Example: [A, B,
-            // C, D] with C in sight becomes [A, C, D].
             bestPath.RemoveAt(1);
         }
         else if (bestPath.Count > 1)
         {
             nextPoint = bestPath[1];
         }
+
         return nextPoint;
     }
-    //寻找目标节点的最优路径-反序
-    private void FindBestPath(NavTreeNode_F6 node)
-    {
-        if (node == null)
-        {
+
+    void FindBestPath(NavTreeNode_F8 node) {
+        if (node == null) return;
+        bestPath.Add(node.value);
+        //记录下来,直到根节点为止
+        if (node.parents == null || node.parents.Count == 0) {
             return;
         }
-        // Positions are added target first. A node with no parents, such as the root, ends the
-        // walk.
-        bestPath.Add(node.value);//添加当前节点坐标
-        if (node.parents == null || node.parents.Count == 0)
-        {
-            return;
-        }
-        if (node.parents.Count == 1)
-        {
+        if (node.parents.Count == 1) {
             FindBestPath(node.parents[0]);
-            return;
         }
-        else
-        {
-            for (int i = 0; i < node.parents.Count; i++)
-            {
-                bool isri = true;
-                for (int j = 0; j < node.parents.Count; j++)
+        else {
+            for (int i = 0; i < node.parents.Count; i++) {
+                bool next = true;
+                for (int k = 0; k < node.parents.Count; k++)
                 {
-                    if (j == i || node.parents[j].parents.Contains(node.parents[i]))
+                    if (k == i || node.parents[k].parents.Contains(node.parents[i]))
                     {
                         continue;
                     }
                     else
                     {
-                        isri = false;
+                        next = false;
                     }
                 }
-                if (isri)
-                {
+                if (next) {
                     FindBestPath(node.parents[i]);
                     return;
                 }
@@ -293,58 +231,35 @@ public class NavTree_F6
         }
     }
 }
-
-
-public class NavTreeNode_F6
-{
-    /// <summary>
-    /// 坐标
-    /// </summary>
+public class NavTreeNode_F8 {
     public Vector3 value;
-    /// <summary>
-    /// 父节点
-    /// </summary>
-    public List<NavTreeNode_F6> parents = new List<NavTreeNode_F6>();
-    /// <summary>
-    /// 子节点 注：因碰撞判定可能导致一个节点不二个节点，所以为list类型
-    /// </summary>
-    public List<NavTreeNode_F6> nodeList = new List<NavTreeNode_F6>();
-    /// <summary>
-    /// 构造方法
-    /// </summary>
-    public NavTreeNode_F6(Vector3 value)
-    {
+    public List<NavTreeNode_F8> parents = new List<NavTreeNode_F8>();
+    public List<NavTreeNode_F8> nodeList = new List<NavTreeNode_F8>();
+    public NavTreeNode_F8(Vector3 value) {
         this.value = value;
     }
-    public void AddNode(NavTreeNode_F6 node)
-    {
-        // parents stays free of duplicates, while nodeList is appended on every call.
-        if (!node.parents.Contains(this))
-        {
+
+    /// <summary>
+    /// The back-link is added once, but nodeList accepts duplicates.
+    /// </summary>
+    public void AddNode(NavTreeNode_F8 node) {
+        if (!node.parents.Contains(this)) {
             node.parents.Add(this);
         }
-
         nodeList.Add(node);
     }
 
     /// <summary>
-    /// 将节点与其父节点的联系断开
+    /// The child keeps this node in parents.
     /// </summary>
-    public void RemoveNode(NavTreeNode_F6 node)
-    {
+    public void RemoveNode(NavTreeNode_F8 node) {
         nodeList.Remove(node);
     }
 
-    /// <summary>
-    /// 判断是否有子节点
-    /// </summary>
-    public bool HasNextNode()
-    {
-        if (nodeList.Count > 0)
-        {
+    public bool HasNextNode() {
+        if (nodeList.Count > 0) {
             return true;
         }
         return false;
     }
-
 }
