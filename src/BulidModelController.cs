@@ -9,11 +9,11 @@ using DG.Tweening;
 public class BulidModelController : MonoBehaviour {
     Vector3 startPos1;
     Vector3 endPos1;
-    float s01;
-    float s02;
-    float x;
+    float deltaX;
+    float deltaY;
+    float spinSpeed;
     bool isStop = false;
-    bool isEnd = false;
+    bool isRightward = false;
     GameObject startPanelButton;
 
     public Text text;
@@ -23,11 +23,11 @@ public class BulidModelController : MonoBehaviour {
     void Update() {
         text.text = this.transform.parent.localEulerAngles.ToString();
         if (isStop) {
-            // x decays toward 0 each frame; the equality check ends the glide only once Lerp has
-            // reached exactly 0.
-            x = Mathf.Lerp(x, 0, Time.deltaTime * 7f);
-            this.transform.Rotate(new Vector3(0, 0, x) * Time.deltaTime * 50, Space.World);
-            if (x == 0) {
+            // spinSpeed decays toward 0 each frame; the equality check ends the glide only once Lerp
+            // has reached exactly 0.
+            spinSpeed = Mathf.Lerp(spinSpeed, 0, Time.deltaTime * 7f);
+            this.transform.Rotate(new Vector3(0, 0, spinSpeed) * Time.deltaTime * 50, Space.World);
+            if (spinSpeed == 0) {
                 isStop = false;
             }
         }
@@ -37,36 +37,36 @@ public class BulidModelController : MonoBehaviour {
         if (Input.touchCount == 1) {
 
             if (Input.touches[0].phase == TouchPhase.Moved) {
-                s01 = Input.GetTouch(0).deltaPosition.x;
-                s02 = Input.GetTouch(0).deltaPosition.y;
+                deltaX = Input.GetTouch(0).deltaPosition.x;
+                deltaY = Input.GetTouch(0).deltaPosition.y;
                 startPanelButton.SetActive(false);
                 // Horizontal drag spins this object about its local Z; vertical drag tilts the
                 // parent about X.
-                this.transform.localEulerAngles += new Vector3(0, 0, -s01) * Time.deltaTime * 10;
-                this.transform.parent.localEulerAngles += new Vector3(s02, 0, 0) * Time.deltaTime * 10;
+                this.transform.localEulerAngles += new Vector3(0, 0, -deltaX) * Time.deltaTime * 10;
+                this.transform.parent.localEulerAngles += new Vector3(deltaY, 0, 0) * Time.deltaTime * 10;
 
                 // Remembers the last drag direction so the glide after release keeps turning the
                 // same way.
-                if (s01 > 0) {
-                    isEnd = true;
-                } else if (s01 < 0) {
-                    isEnd = false;
+                if (deltaX > 0) {
+                    isRightward = true;
+                } else if (deltaX < 0) {
+                    isRightward = false;
                 }
             }
             if (Input.GetTouch(0).phase == TouchPhase.Ended) {
-                if (isEnd) {
-                    x = -0.5f;
+                if (isRightward) {
+                    spinSpeed = -0.5f;
                 } else {
-                    x = 0.5f;
+                    spinSpeed = 0.5f;
                 }
                 isStop = true;
                 // The start button, hidden while dragging, comes back 1.5 s after release.
-                Invoke("ChangeStartPanelRaycasts", 1.5f);
+                Invoke("ShowStartButton", 1.5f);
             }
             if (Input.GetTouch(0).phase == TouchPhase.Stationary) {
                 // Holding the finger still cancels any glide left from before.
                 isStop = false;
-                s01 = 0;
+                deltaX = 0;
             }
         }
     }
@@ -82,15 +82,14 @@ public class BulidModelController : MonoBehaviour {
     }
     float realRX {
         get {
-            float value = this.transform.parent.localEulerAngles.x;
             if (this.transform.parent.localEulerAngles.x > 180) {
                 return this.transform.parent.localEulerAngles.x - 360;
             } else {
-                return value;
+                return this.transform.parent.localEulerAngles.x;
             }
         }
     }
-    void ChangeStartPanelRaycasts() {
+    void ShowStartButton() {
         startPanelButton.SetActive(true);
     }
 }

@@ -9,11 +9,11 @@ public class ModelController : MonoBehaviour
     private Vector3 endPos1;
     private Vector3 endPos2;
 
-    private float s01;
-    private float s02;
-    float x;                //记录模型每次滑动时，自旋速度
+    private float deltaX;
+    private float deltaY;
+    float spinSpeed;        //记录模型每次滑动时，自旋速度
     bool isStop;            //记录模型自旋残余动画
-    bool isEnd = false;     //记录滑动方向
+    bool isRightward = false; //记录滑动方向
     float startDis;         //第一次双指距离
     float endDis;
 
@@ -22,12 +22,12 @@ public class ModelController : MonoBehaviour
         #region 滑动结束后，模型自旋残余动画
         if (isStop)
         {
-            // Each frame keeps (1 - 7*deltaTime) of x. At 60 fps that is about 88%, so after one
-            // second only about 0.06% remains.
-            x = Mathf.Lerp(x, 0, Time.deltaTime * 7);
+            // Each frame keeps (1 - 7*deltaTime) of spinSpeed. At 60 fps that is about 88%, so after
+            // one second only about 0.06% remains.
+            spinSpeed = Mathf.Lerp(spinSpeed, 0, Time.deltaTime * 7);
             // The spin starts at 0.5 * 50 = 25 degrees per second around the child's local Z.
-            transform.GetChild(0).Rotate(new Vector3(0, 0, x) * Time.deltaTime * 50, Space.Self);
-            if (x == 0)
+            transform.GetChild(0).Rotate(new Vector3(0, 0, spinSpeed) * Time.deltaTime * 50, Space.Self);
+            if (spinSpeed == 0)
             {
                 isStop = false;
             }
@@ -102,22 +102,22 @@ public class ModelController : MonoBehaviour
             if (Input.touches[0].phase == TouchPhase.Moved)
             {
                 #region//设定模型旋转
-                s01 = Input.GetTouch(0).deltaPosition.x;
-                s02 = Input.GetTouch(0).deltaPosition.y;
+                deltaX = Input.GetTouch(0).deltaPosition.x;
+                deltaY = Input.GetTouch(0).deltaPosition.y;
                 // A horizontal drag spins the child around Z. A vertical drag tilts this object
                 // around X.
-                transform.GetChild(0).localEulerAngles += new Vector3(0, 0, -s01) * Time.deltaTime * 10;
-                transform.localEulerAngles += new Vector3(-s02, 0, 0) * Time.deltaTime * 10;
+                transform.GetChild(0).localEulerAngles += new Vector3(0, 0, -deltaX) * Time.deltaTime * 10;
+                transform.localEulerAngles += new Vector3(-deltaY, 0, 0) * Time.deltaTime * 10;
                 #endregion
 
                 #region//记录模型旋转方向
-                if (s01 > 0)            //X正方向
+                if (deltaX > 0)         //X正方向
                 {
-                    isEnd = true;
+                    isRightward = true;
                 }
-                else if (s01 < 0)       //X负方向
+                else if (deltaX < 0)    //X负方向
                 {
-                    isEnd = false;
+                    isRightward = false;
                 }
                 #endregion
             }
@@ -125,15 +125,15 @@ public class ModelController : MonoBehaviour
             //模型的速度控制
             if (Input.GetTouch(0).phase == TouchPhase.Ended)
             {
-                // A rightward drag rotates toward negative Z, so x = -0.5 keeps the coast going
-                // the same way.
-                if (isEnd)
+                // A rightward drag rotates toward negative Z, so spinSpeed = -0.5 keeps the coast
+                // going the same way.
+                if (isRightward)
                 {
-                    x = -0.5f;
+                    spinSpeed = -0.5f;
                 }
                 else
                 {
-                    x = 0.5f;
+                    spinSpeed = 0.5f;
                 }
                 isStop = true;
             }
@@ -143,7 +143,7 @@ public class ModelController : MonoBehaviour
             {
                 // Holding the finger still cancels any leftover coasting spin.
                 isStop = false;
-                s01 = 0;
+                deltaX = 0;
             }
         }
         #endregion
@@ -166,13 +166,12 @@ public class ModelController : MonoBehaviour
         get
         {
             //通过localEulerAngles获取的值范围是(0,360)
-            float lyRXR = transform.localEulerAngles.x;
             //将((0,360))的范围，转换为(-180f,180f)
             if (transform.localEulerAngles.x > 180)
             {
                 return transform.localEulerAngles.x - 360;
             }
-            return lyRXR;
+            return transform.localEulerAngles.x;
         }
     }
 

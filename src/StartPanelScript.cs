@@ -45,11 +45,11 @@ public class StartPanelScript : MonoBehaviour {
         bulidModel.transform.localEulerAngles = bulidModelRot;
         // The floors are hidden after a 0.25 s delay, half of the 0.5 s fade; Invoke finds the
         // method by its name string, so a rename breaks it silently.
-        Invoke("ChangeAcrive", 0.25f);
+        Invoke("HideFloors", 0.25f);
         build.SetActive(true);
     }
 
-    private void ChangeAcrive() {
+    private void HideFloors() {
         modelFloor1.SetActive(false);
         modelFloor2.SetActive(false);
         modelFloor3.SetActive(false);
