@@ -23,12 +23,12 @@ public class ActivityController : MonoBehaviour
     #region API
 
     /// <summary>
-    /// date[1] must be an array of events; each one creates one marker under the current floor's
+    /// data[1] must be an array of events; each one creates one marker under the current floor's
     /// container.
     /// </summary>
-    public void ShowActivityPre(JsonData date)
+    public void ShowActivityPre(JsonData data)
     {
-        for (int i = 0; i < date[1].Count; i++)
+        for (int i = 0; i < data[1].Count; i++)
         {
             // Any floorNum other than 0 or 1 selects the third container.
             if (GameController.instance.floorNum == 0)
@@ -46,14 +46,14 @@ public class ActivityController : MonoBehaviour
 
             // Coordinates go through int.Parse, so a non-integer value throws and stops the
             // remaining events.
-            prefabs.localPosition = new Vector3(int.Parse(date[1][i]["active_m_x"].ToString()),
-                int.Parse(date[1][i]["active_m_y"].ToString()), int.Parse(date[1][i]["active_m_z"].ToString()));
+            prefabs.localPosition = new Vector3(int.Parse(data[1][i]["active_m_x"].ToString()),
+                int.Parse(data[1][i]["active_m_y"].ToString()), int.Parse(data[1][i]["active_m_z"].ToString()));
             // The fields are assigned after Instantiate; the marker's ActivityCanvasScript reads them in
             // its Start, before its first Update.
-            prefabs.GetComponent<ActivityCanvasScript>().targetTime = date[1][i]["active_date"].ToString();
-            prefabs.GetComponent<ActivityCanvasScript>().title = date[1][i]["cate_name"].ToString();
-            prefabs.GetComponent<ActivityCanvasScript>().name = date[1][i]["active_name"].ToString();
-            prefabs.GetComponent<ActivityCanvasScript>().id = date[1][i]["active_id"].ToString();
+            prefabs.GetComponent<ActivityCanvasScript>().targetTime = data[1][i]["active_date"].ToString();
+            prefabs.GetComponent<ActivityCanvasScript>().title = data[1][i]["cate_name"].ToString();
+            prefabs.GetComponent<ActivityCanvasScript>().name = data[1][i]["active_name"].ToString();
+            prefabs.GetComponent<ActivityCanvasScript>().id = data[1][i]["active_id"].ToString();
         }
     }
 

@@ -70,14 +70,14 @@ public class ExhibitsPointButtonScript : MonoBehaviour {
         // The unequal X and Y scale here is the marker's resting size, not 1.
         button.GetComponent<RectTransform>().DOScale(new Vector3(0.007f, 0.01f, 1.0f), Time.deltaTime * 25);
     }
-    public void ButtonClick_1() {
+    public void DetailButtonClick() {
         if (GameController.instance.isCanClick) {
             AndroidJavaClass AndroidJcs = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = AndroidJcs.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("unity_exhibition_detail_mark_click");
         }
     }
-    public void ButtonClick_2() {
+    public void DetailButtonClickOnce() {
         if (GameController.instance.isCanClick) {
             AndroidJavaClass AndroidJcs = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = AndroidJcs.GetStatic<AndroidJavaObject>("currentActivity");

@@ -13,7 +13,7 @@ public class FPanelButtonScript : MonoBehaviour
     ModelManager modelManager;
     ShowExhibitsPointScript showExhibits;
     ActivityController activityController;
-    Button button0;
+    Button backButton;
     F1PanelScript F1Panel;
     FloorPanelScript floorPanel;
     GameObject selfPoint;
@@ -30,20 +30,19 @@ public class FPanelButtonScript : MonoBehaviour
         activityController = GameObject.Find("Model").transform.Find("ModelController").GetComponent<ActivityController>();
         F1Panel = GetComponent<F1PanelScript>();
         floorPanel = transform.parent.Find("FloorPanel").GetComponent<FloorPanelScript>();
-        modelManager = GameObject.Find("Model").GetComponent<ModelManager>();
 
         selfPoint = GameObject.Find("Model").transform.Find("ModelController/BulidModel/1/1/SelfPoint").gameObject;
-        button0 = transform.Find("BackButton").GetComponent<Button>();
-        button0.onClick.AddListener(Button_Click);
+        backButton = transform.Find("BackButton").GetComponent<Button>();
+        backButton.onClick.AddListener(BackButtonClick);
     }
     public void FloorButtonClick(string jsonInfo)
     {
 
-        JsonData date = JsonMapper.ToObject(jsonInfo);
+        JsonData data = JsonMapper.ToObject(jsonInfo);
 
         // The JSON floor is 1-based, while floorNum indexes modelController from 0. ToString lets
         // the value arrive as a number or a numeric string.
-        int floor = int.Parse(date["floor"].ToString());
+        int floor = int.Parse(data["floor"].ToString());
 
         showExhibits.CloseExhibits();
         activityController.CloseActivity();
@@ -65,13 +64,13 @@ public class FPanelButtonScript : MonoBehaviour
         modelController[floor - 1].enabled = true;
         GameController.instance.floorNum = floor - 1;
         MoveCamera();
-        showExhibits.ShowExhibits(date);
+        showExhibits.ShowExhibits(data);
     }
 
     public void ShowExhibitionNum(string jsonInfo)
     {
-        JsonData date = JsonMapper.ToObject(jsonInfo);
-        int floor = int.Parse(date["floor"].ToString());
+        JsonData data = JsonMapper.ToObject(jsonInfo);
+        int floor = int.Parse(data["floor"].ToString());
 
         showExhibits.CloseExhibits();
 
@@ -87,16 +86,16 @@ public class FPanelButtonScript : MonoBehaviour
         GameController.instance.floorNum = floor - 1;
         MoveCamera();
         isClick = false;
-        showExhibits.ShowExhibittionNum(date);
+        showExhibits.ShowExhibittionNum(data);
     }
 
     public void ShowActivie(string jsonInfo)
     {
-        JsonData date = JsonMapper.ToObject(jsonInfo);
+        JsonData data = JsonMapper.ToObject(jsonInfo);
 
         // Here 1 is subtracted before the check, so a JSON floor of 0 reaches -1 and shows the
         // empty-activity image.
-        int floor = int.Parse(date["floor"].ToString()) - 1;
+        int floor = int.Parse(data["floor"].ToString()) - 1;
         activityController.CloseActivity();
         showExhibits.CloseExhibits();
         if (floor == -1)
@@ -112,7 +111,7 @@ public class FPanelButtonScript : MonoBehaviour
         GameController.instance.floorNum = floor;
         MoveCamera();
         isClick = false;
-        activityController.ShowActivityPre(date);
+        activityController.ShowActivityPre(data);
 
     }
 
@@ -141,7 +140,7 @@ public class FPanelButtonScript : MonoBehaviour
     /// <summary>
     /// Zero duration, so the camera snaps to the floor instead of gliding.
     /// </summary>
-    public void MoveCamera_1()
+    public void SnapCamera()
     {
         switch (GameController.instance.floorNum)
         {
@@ -178,7 +177,7 @@ public class FPanelButtonScript : MonoBehaviour
         }
     }
 
-    public void Button_Click()
+    public void BackButtonClick()
     {
         modelManager.FloorChangeRotate(GameController.instance.floorNum);
         EventCenter.Broadcast(EventDefine.F1BackAni);

@@ -20,7 +20,7 @@ public class FloorPanelScript : MonoBehaviour
     private ShowExhibitsPointScript showExhibits;//展品控制脚本
 
     public GameObject selfPoint;
-    private int m;          //按钮点击存储楼层
+    private int lastFloor;  //按钮点击存储楼层
 
     private GameObject navObject0;              //一楼导航线
     private GameObject navObject1;              //二楼导航线
@@ -104,11 +104,11 @@ public class FloorPanelScript : MonoBehaviour
     private void FloorButtonClick(int n)
     {
         checkPanel.gameObject.SetActive(true);
-        m = n;
+        lastFloor = n;
         GameController.instance.selfPointSate = true;
 #if UNITY_ANDROID
-        AndroidJavaClass jd = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jd.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("unity_show_floor_detail",n);
 #endif
     }
@@ -116,11 +116,11 @@ public class FloorPanelScript : MonoBehaviour
     //选择楼层回调
     public void FButtonClick(string jsonInfo)
     {
-        JsonData jd = JsonMapper.ToObject(jsonInfo);
-        int n = int.Parse((jd)["floor"].ToString());
+        JsonData data = JsonMapper.ToObject(jsonInfo);
+        int n = int.Parse(data["floor"].ToString());
         if (n == -1)
         {
-            n = m;
+            n = lastFloor;
         }
         GameController.instance.floorNum = n - 1;
         if (n == 1)
@@ -138,7 +138,7 @@ public class FloorPanelScript : MonoBehaviour
 
         checkPanel.SetActive(true);
 
-        showExhibits.ShowExhibits(jd);
+        showExhibits.ShowExhibits(data);
         fPanel.OnEnter();
         OnExit();
     } 
@@ -148,8 +148,8 @@ public class FloorPanelScript : MonoBehaviour
     {
         checkPanel.gameObject.SetActive(true);
 #if UNITY_ANDROID
-        AndroidJavaClass jd = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jd.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("unity_send_to_phone");
 #endif
     }

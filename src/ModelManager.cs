@@ -271,9 +271,9 @@ public class ModelManager : MonoBehaviour {
 
 		// JsonMapper.ToObject throws on malformed JSON, and indexing a missing "floor" key throws
 		// as well, so the rest of the method is skipped.
-		JsonData fxxk = JsonMapper.ToObject (jsonInfo);
+		JsonData data = JsonMapper.ToObject (jsonInfo);
 
-		if (fxxk ["floor"].ToString () == "1") 
+		if (data ["floor"].ToString () == "1") 
 		{
 			GameController.instance.floorNum = 0;
 			moveCamera.MoveCamera ();
@@ -281,7 +281,7 @@ public class ModelManager : MonoBehaviour {
 			fPanelButton.GetComponent<F1PanelScript> ().ShowButtonImage (0);
 
 		}
-		else if (fxxk ["floor"].ToString () == "2") 
+		else if (data ["floor"].ToString () == "2") 
 		{
 			GameController.instance.floorNum = 1;
 			moveCamera.MoveCamera ();
@@ -295,7 +295,7 @@ public class ModelManager : MonoBehaviour {
 			floorModel_2.GetComponent<ModelController> ().enabled = true;
 			fPanelButton.GetComponent<F1PanelScript> ().ShowButtonImage (2);
 		}
-		showExhibits.ShowExhibits1 (fxxk);
+		showExhibits.ShowOneExhibit (data);
 	}
 
 	/// <summary>
@@ -304,14 +304,14 @@ public class ModelManager : MonoBehaviour {
 	/// </summary>
 	public void CloseLineModelController(string jsonInfo)
 	{
-		JsonData fxxk = JsonMapper.ToObject (jsonInfo);
-		if (fxxk ["floor"].ToString () == "1") 
+		JsonData data = JsonMapper.ToObject (jsonInfo);
+		if (data ["floor"].ToString () == "1") 
 		{
 			GameController.instance.floorNum = 0;
 			floorModel_0.GetComponent<ModelController> ().enabled = true;
 
 		}
-		else if (fxxk ["floor"].ToString () == "2") 
+		else if (data ["floor"].ToString () == "2") 
 		{
 			GameController.instance.floorNum = 1;
 			floorModel_1.GetComponent<ModelController> ().enabled = true;
@@ -322,7 +322,7 @@ public class ModelManager : MonoBehaviour {
 			floorModel_2.GetComponent<ModelController> ().enabled = true;
 		}
 		moveCamera.MoveCamera ();
-		showExhibits.ShowExhibits1 (fxxk);
+		showExhibits.ShowOneExhibit (data);
 
 
 	}
@@ -331,13 +331,13 @@ public class ModelManager : MonoBehaviour {
 	/// Plain substring test on the whole argument; a string containing neither "true" nor "false"
 	/// leaves isCanClick unchanged.
 	/// </summary>
-	public void isExhibits(string fxxk)
+	public void isExhibits(string value)
 	{
-		if (fxxk.Contains ("true")) 
+		if (value.Contains ("true")) 
 		{
 			GameController.instance.isCanClick = true;
 		} 
-		else if (fxxk.Contains ("false")) 
+		else if (value.Contains ("false")) 
 		{
 			GameController.instance.isCanClick = false;
 		}
@@ -345,10 +345,10 @@ public class ModelManager : MonoBehaviour {
 
 	public void StartToExhibitsChangeFloor(string jsonInfo)
 	{
-		JsonData fxxk = JsonMapper.ToObject (jsonInfo);
+		JsonData data = JsonMapper.ToObject (jsonInfo);
 		// Converts the 1-based floor in the JSON to the 0-based floorNum, e.g. "3" gives 2.
 		// int.Parse throws on a non-numeric value.
-		GameController.instance.floorNum = int.Parse (fxxk ["floor"].ToString ()) - 1;
+		GameController.instance.floorNum = int.Parse (data ["floor"].ToString ()) - 1;
 		fPanelButton.MoveCamera();
 	}
 
@@ -399,7 +399,7 @@ public class ModelManager : MonoBehaviour {
 		{
 			// Space runs the built-in sample opening floor 2 after one second; A returns to the
 			// start.
-			Invoke ("aaa", 1f);
+			Invoke ("OpenSampleExhibit", 1f);
 		}
 		if (Input.GetKeyDown (KeyCode.A)) 
 		{
@@ -408,7 +408,7 @@ public class ModelManager : MonoBehaviour {
 			
 	}
 
-	private void aaa()
+	private void OpenSampleExhibit()
 	{
 		StartToExhibits ("{\"exhibition_id\": 4,\"floor\": 2,\"icon_selected\": \"http://media.example:20001/uploadfiles/resource/20190411/201904111233007921.png\",\"m_x\": \"-6598\",\"m_y\": \"-704\",\"m_z\": \"-829\"}");
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Plans a route around one obstacle polygon. The start node stays out of m_all_NavNode, so no

@@ -49,7 +49,7 @@ public class NewFunction : MonoBehaviour
 
     private Vector3 startPos;
     private int jsonType;
-    private int n;
+    private int floor;
 
     /// <summary>
     /// Keyboard shortcuts feed fixed sample requests into NewNav, covering both types on floors 1
@@ -95,7 +95,7 @@ public class NewFunction : MonoBehaviour
         }
     }
 
-    public void fxxkTest()
+    public void TestNav()
     {
         NewNav(
             "{\"end\":\"-5581,-6761,-240\",\"end_icon\":\"https://www.venue.example/uploadfiles/common/20190722/201907221312272789.png\",\"floor\":2,\"man_use\":-1,\"my\":\"我的位置\",\"start\":\"2633,-4867,-240\",\"start_icon\":\"https://www.venue.example/img/service/my.png\",\"tip\":\"从您现在的所在位置步行到\",\"type\":1}");
@@ -109,7 +109,7 @@ public class NewFunction : MonoBehaviour
     /// Unless man_use is "-1", "woman_use", "woman_all", "man_all", "man_use_bc" and "man_all_bc"
     /// are read as well.
     /// </summary>
-    public void NewNav(string _data)
+    public void NewNav(string jsonInfo)
     {
         //销毁之前所有节点
         for (int i = 0; i < GameObject.Find("TargetParent").transform.childCount; i++)
@@ -140,17 +140,17 @@ public class NewFunction : MonoBehaviour
         floorModel_1 = mc.Find("BulidModel/2");
         floorModel_2 = mc.Find("BulidModel/3");
 
-        // "floor" must lie between 1 and camTargets.Length, because camTargets[n - 1] is read
-        // next. Floor 0 or a missing key throws before anything is drawn.
-        JsonData startStore = JsonMapper.ToObject(_data);
+        // "floor" must lie between 1 and camTargets.Length, because camTargets[floor - 1] is
+        // read next. Floor 0 or a missing key throws before anything is drawn.
+        JsonData data = JsonMapper.ToObject(jsonInfo);
         //楼层
-        n = int.Parse(startStore["floor"].ToString());
+        floor = int.Parse(data["floor"].ToString());
         //楼上楼下
 
-        jsonType = int.Parse(startStore["type"].ToString());
+        jsonType = int.Parse(data["type"].ToString());
 
         //镜头转移到对应楼层
-        cam.DOMove(camTargets[n - 1].position, 0.5f);
+        cam.DOMove(camTargets[floor - 1].position, 0.5f);
 
 
         // All three route lines are closed first, so only the path for this request remains
@@ -161,16 +161,16 @@ public class NewFunction : MonoBehaviour
 
         // Floor and type pick the nav object: 1/1 is F1, 1/2 is F5, 2/1 is F2, 2/2 is F6, 3/1 is
         // F3 and 3/2 is F4. ChangeNavActive must use the same table.
-        switch (n)
+        switch (floor)
         {
             case 1:
                 switch (jsonType)
                 {
                     case 1:
-                        Draw(startStore, navObject_F1);
+                        Draw(data, navObject_F1);
                         break;
                     case 2:
-                        Draw(startStore, navObject_F5);
+                        Draw(data, navObject_F5);
                         break;
                     case 3:
                         break;
@@ -184,11 +184,11 @@ public class NewFunction : MonoBehaviour
                 {
                     case 1:
 
-                        Draw(startStore, navObject_F2);
+                        Draw(data, navObject_F2);
 
                         break;
                     case 2:
-                        Draw(startStore, navObject_F6);
+                        Draw(data, navObject_F6);
                         break;
                     case 3:
                         break;
@@ -203,11 +203,11 @@ public class NewFunction : MonoBehaviour
                 {
                     case 1:
 
-                        Draw(startStore, navObject_F3);
+                        Draw(data, navObject_F3);
 
                         break;
                     case 2:
-                        Draw(startStore, navObject_F4);
+                        Draw(data, navObject_F4);
                         break;
 
                     case 3:
@@ -243,7 +243,7 @@ public class NewFunction : MonoBehaviour
 
         // The component that receives targetPos here must be the same one ChangeNavActive calls
         // Start_ on for that floor and type.
-        switch (n)
+        switch (floor)
         {
             case 1:
                 switch (jsonType)
@@ -330,19 +330,19 @@ public class NewFunction : MonoBehaviour
 
 
         // Start marker: it shows the start icon, and its count panel is always hidden.
-        Transform tempS = Instantiate(wayCanvas, navObject);
-        tempS.localPosition = new Vector3(float.Parse(startNode[0], CultureInfo.InvariantCulture), float.Parse(startNode[1], CultureInfo.InvariantCulture),
+        Transform origin = Instantiate(wayCanvas, navObject);
+        origin.localPosition = new Vector3(float.Parse(startNode[0], CultureInfo.InvariantCulture), float.Parse(startNode[1], CultureInfo.InvariantCulture),
             float.Parse(startNode[2], CultureInfo.InvariantCulture));
 
-        tempS.GetComponent<WayCanvasScript>().url = data["start_icon"].ToString();
+        origin.GetComponent<WayCanvasScript>().url = data["start_icon"].ToString();
 
-        tempS.GetComponent<WayCanvasScript>().kuang.gameObject.SetActive(false);
+        origin.GetComponent<WayCanvasScript>().kuang.gameObject.SetActive(false);
 
         // End marker: its count panel is filled from the restroom fields below.
-        Transform temp = Instantiate(wayCanvas, navObject);
-        temp.localPosition = new Vector3(float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
+        Transform end = Instantiate(wayCanvas, navObject);
+        end.localPosition = new Vector3(float.Parse(targetPos[0], CultureInfo.InvariantCulture), float.Parse(targetPos[1], CultureInfo.InvariantCulture), float.Parse(targetPos[2], CultureInfo.InvariantCulture));
 
-        temp.GetComponent<WayCanvasScript>().url = data["end_icon"].ToString();
+        end.GetComponent<WayCanvasScript>().url = data["end_icon"].ToString();
 
         print(data["man_use"].ToString());
 
@@ -351,21 +351,21 @@ public class NewFunction : MonoBehaviour
         // panel, and the other count fields are not read.
         if (data["man_use"].ToString() == "-1")
         {
-            temp.GetComponent<WayCanvasScript>().kuang.gameObject.SetActive(false);
+            end.GetComponent<WayCanvasScript>().kuang.gameObject.SetActive(false);
         }
         else
         {
             
             if (data["man_use"].ToString() == "0")
             {
-                temp.GetComponent<WayCanvasScript>().kuang.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>()
+                end.GetComponent<WayCanvasScript>().kuang.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>()
                     .text = "坑位已满";
             }
             else
             {
                 // Child 0 of kuang shows man_use against man_all as rich text. For example, 3 and
                 // 19 give "<color=#4a90e2>3</color> / 19" after the label.
-                temp.GetComponent<WayCanvasScript>().kuang.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>()
+                end.GetComponent<WayCanvasScript>().kuang.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>()
                     .text = "坑位空余：<color=#4a90e2>" +
                             data["man_use"].ToString() + "</color> / " +
                             data["man_all"].ToString();
@@ -375,12 +375,12 @@ public class NewFunction : MonoBehaviour
             // Child 1 shows woman_use against woman_all. Zero switches the line to the full text.
             if (data["woman_use"].ToString() == "0")
             {
-                temp.GetComponent<WayCanvasScript>().kuang.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>()
+                end.GetComponent<WayCanvasScript>().kuang.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>()
                     .text = "已满";
             }
             else
             {
-                temp.GetComponent<WayCanvasScript>().kuang.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>()
+                end.GetComponent<WayCanvasScript>().kuang.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>()
                     .text = "空余：<color=#4a90e2>" + data["woman_use"].ToString() + "</color> / " +
                             data["woman_all"].ToString();
             }
@@ -390,19 +390,19 @@ public class NewFunction : MonoBehaviour
             // match these three lines.
             if (data["man_use_bc"].ToString() == "0")
             {
-                temp.GetComponent<WayCanvasScript>().kuang.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>()
+                end.GetComponent<WayCanvasScript>().kuang.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>()
                     .text = "便池已满";
             }
             else
             {
-                temp.GetComponent<WayCanvasScript>().kuang.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>()
+                end.GetComponent<WayCanvasScript>().kuang.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>()
                     .text = "便池空余：<color=#4a90e2>" +
                             data["man_use_bc"].ToString() + "</color> / " +
                             data["man_all_bc"].ToString();
             }
 
 
-            temp.GetComponent<WayCanvasScript>().kuang.gameObject.SetActive(true);
+            end.GetComponent<WayCanvasScript>().kuang.gameObject.SetActive(true);
         }
 
 
@@ -412,13 +412,13 @@ public class NewFunction : MonoBehaviour
 
 
     /// <summary>
-    /// n and jsonType are read from fields after the wait. If another NewNav call arrives within
-    /// that second, this run activates the later request's objects.
+    /// floor and jsonType are read from fields after the wait. If another NewNav call arrives
+    /// within that second, this run activates the later request's objects.
     /// </summary>
     IEnumerator ChangeNavActive()
     {
         yield return new WaitForSeconds(1);
-        switch (n)
+        switch (floor)
         {
             case 1:
                 switch (jsonType)

@@ -50,7 +50,7 @@ public class SelfPointController : MonoBehaviour {
 			selfPoint.SetParent (floor2);
 
 		}
-		fPanel.MoveCamera_1 ();
+		fPanel.SnapCamera ();
 		// The floor and camera switch even when the point is hidden.
 		if (!GameController.instance.selfPointSate) {
 			return;

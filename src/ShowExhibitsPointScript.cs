@@ -37,8 +37,8 @@ public class ShowExhibitsPointScript : MonoBehaviour {
 
     public Text text0;
     public Text text1;
-    private int f = 0;
-    private int l = 0;
+    private int closeCount = 0;
+    private int closedCount = 0;
     public Text text;
 
     private void Awake() {
@@ -92,26 +92,27 @@ public class ShowExhibitsPointScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Adds a single marker without clearing the floor first, wired to ButtonClick_2 rather than
-    /// the default click handler.
+    /// Adds a single marker without clearing the floor first, wired to DetailButtonClickOnce rather
+    /// than the default click handler.
     /// </summary>
-    public void ShowExhibits1(JsonData date) {
-        if (date["floor"].ToString() == "1") {
+    public void ShowOneExhibit(JsonData data) {
+        if (data["floor"].ToString() == "1") {
             prefabs = Instantiate(exhibitsPre, floorModel0);
-        } else if (date["floor"].ToString() == "2") {
+        } else if (data["floor"].ToString() == "2") {
             prefabs = Instantiate(exhibitsPre, floorModel1);
         } else {
             prefabs = Instantiate(exhibitsPre, floorModel2);
         }
-        prefabs.transform.localPosition = new Vector3(float.Parse(date["m_x"].ToString(), CultureInfo.InvariantCulture),
-                                                     float.Parse(date["m_y"].ToString(), CultureInfo.InvariantCulture),
-                                                       float.Parse(date["m_z"].ToString(), CultureInfo.InvariantCulture));
+        prefabs.transform.localPosition = new Vector3(float.Parse(data["m_x"].ToString(), CultureInfo.InvariantCulture),
+                                                     float.Parse(data["m_y"].ToString(), CultureInfo.InvariantCulture),
+                                                       float.Parse(data["m_z"].ToString(), CultureInfo.InvariantCulture));
         prefabs.transform.Find("Image").gameObject.SetActive(false);
-        prefabs.GetComponent<ExhibitsPointButtonScript>().url0 = date["icon_selected"].ToString();
+        prefabs.GetComponent<ExhibitsPointButtonScript>().url0 = data["icon_selected"].ToString();
         prefabs.GetComponent<ExhibitsPointButtonScript>().isButton = true;
-        // The prefab's default listeners are removed first so a click runs only ButtonClick_2.
+        // The prefab's default listeners are removed first so a click runs only
+        // DetailButtonClickOnce.
         prefabs.GetComponent<ExhibitsPointButtonScript>().button.onClick.RemoveAllListeners();
-        prefabs.GetComponent<ExhibitsPointButtonScript>().button.onClick.AddListener(prefabs.GetComponent<ExhibitsPointButtonScript>().ButtonClick_2);
+        prefabs.GetComponent<ExhibitsPointButtonScript>().button.onClick.AddListener(prefabs.GetComponent<ExhibitsPointButtonScript>().DetailButtonClickOnce);
         prefabs.transform.Find("Button").GetComponent<Image>().raycastTarget = true;
         // The badge stays active but is made fully transparent.
         prefabs.transform.Find("Image").GetComponent<Image>().color = new Color(1, 1, 1, 0);
@@ -291,7 +292,7 @@ public class ShowExhibitsPointScript : MonoBehaviour {
         prefab.GetComponent<ExhibitsPointButtonScript>().url0 = data["icon_selected"].ToString();
         prefab.GetComponent<ExhibitsPointButtonScript>().isButton = true;
         prefab.GetComponent<ExhibitsPointButtonScript>().button.onClick.RemoveAllListeners();
-        prefab.GetComponent<ExhibitsPointButtonScript>().button.onClick.AddListener(prefab.GetComponent<ExhibitsPointButtonScript>().ButtonClick_1);
+        prefab.GetComponent<ExhibitsPointButtonScript>().button.onClick.AddListener(prefab.GetComponent<ExhibitsPointButtonScript>().DetailButtonClick);
         prefab.transform.Find("Button").GetComponent<Image>().raycastTarget = true;
         prefab.transform.Find("Image").GetComponent<Image>().color = new Color(1, 1, 1, 0);
         FPanelScript.CloseBackButton();
@@ -306,9 +307,10 @@ public class ShowExhibitsPointScript : MonoBehaviour {
 
     //测试展馆路径
     public void CloseLine(string floor) {
-        // f and l only count calls; f is shown in text0, and the floor argument is never read.
-        f++;
-        text0.text = f.ToString();
+        // closeCount and closedCount only count calls; closeCount is shown in text0, and the floor
+        // argument is never read.
+        closeCount++;
+        text0.text = closeCount.ToString();
 
         // Trails are cleared before the objects are turned off, so an old path does not show when
         // one comes back.
@@ -325,7 +327,7 @@ public class ShowExhibitsPointScript : MonoBehaviour {
         navObject3.SetActive(false);
         navObject4.SetActive(false);
         navObject5.SetActive(false);
-        l++;
+        closedCount++;
         text1.text = "close";
     }
 }

@@ -42,7 +42,7 @@ public class WayLineScript : MonoBehaviour
     }
 
     //画线
-    public void DrawLine(string date)
+    public void DrawLine(string jsonInfo)
     {
         // Destroy is deferred to the end of the frame, so childCount stays fixed while this loop
         // runs and every existing child is removed.
@@ -53,7 +53,7 @@ public class WayLineScript : MonoBehaviour
         text.text = "open";
         // Expects fields floor, type, start, end, start_icon, end_icon and man_use; the stall
         // counts are read only when man_use is not "-1".
-        JsonData data = JsonMapper.ToObject(date);
+        JsonData data = JsonMapper.ToObject(jsonInfo);
         // floor is 1-based (1 to 3) while floorNum is a 0-based index into modelController, hence
         // the "floor - 1" below.
         int floor = int.Parse(data["floor"].ToString());
