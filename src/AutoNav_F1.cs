@@ -44,9 +44,8 @@ public class AutoNav_F1 : MonoBehaviour {
 		}
 		if (isMove) {
 			isMove = false;
-			Vector3 b = targetPos;
-			if (Tools_F1.PolygonIsContainPoint (b, navObject.m_obstacleWall.obstacle_point)) {
-				target = b;
+			if (Tools_F1.PolygonIsContainPoint (targetPos, navObject.m_obstacleWall.obstacle_point)) {
+				target = targetPos;
 				mousePoint.transform.position = target;
 				//为A*算法构造树
 				navTree.SetTargetNode (target);

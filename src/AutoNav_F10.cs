@@ -71,10 +71,9 @@ using System.Collections.Generic;
             if (isMove)
             {
                 isMove = false;
-                Vector3 val = targetPos;
-                if (Tools_F10.PolygonIsContainPoint(val, navObject.m_obstacleWall.obstacle_point))
+                if (Tools_F10.PolygonIsContainPoint(targetPos, navObject.m_obstacleWall.obstacle_point))
                 {//点击范围在路障里面
-                    target = val;
+                    target = targetPos;
                     mousePoint.transform.position = target;
                     navTree.SetTargetNode(target);//改变目标点属性
                 }

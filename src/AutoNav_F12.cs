@@ -58,9 +58,8 @@ public class AutoNav_F12 : MonoBehaviour {
 			// Cleared first so the boundary check runs once per ChangeIsMove.
 			isMove = false;
 
-				Vector3 dir = targetPos;
-				if (Tools_F12.PolygonIsContainPoint (dir,navObject.m_obstacleWall.obstacle_point)) {
-					target = dir;
+				if (Tools_F12.PolygonIsContainPoint (targetPos,navObject.m_obstacleWall.obstacle_point)) {
+					target = targetPos;
 					mousePoint.transform.position = target;
 					navTree.SetTargetNode (target);
 				} else {

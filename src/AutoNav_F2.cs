@@ -54,9 +54,8 @@ public class AutoNav_F2 : MonoBehaviour {
 			// Cleared first so the boundary check runs once per ChangeIsMove.
 			isMove = false;
 
-			Vector3 dir = targetPos;
-			if (Tools_F2.PolygonIsContainPoint (dir,navObject.m_obstacleWall.obstacle_point)) {
-				target = dir;
+			if (Tools_F2.PolygonIsContainPoint (targetPos,navObject.m_obstacleWall.obstacle_point)) {
+				target = targetPos;
 				mousePoint.transform.position = target;
 				navTree.SetTargetNode (target);
 			} else {

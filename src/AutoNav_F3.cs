@@ -55,10 +55,9 @@ public class AutoNav_F3 : MonoBehaviour
         if (isMove)
         {
             isMove = false;
-            Vector3 tPos = targetPos;
-            if (Tools_F3.PolygonIsContainPoint(tPos, navObject.m_obstacleWall.obstacle_point))
+            if (Tools_F3.PolygonIsContainPoint(targetPos, navObject.m_obstacleWall.obstacle_point))
             {
-                target = tPos;
+                target = targetPos;
                 mousePoint.transform.position = target;
                 navTree.SetTargetNode(target);
             }

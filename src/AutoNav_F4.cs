@@ -54,10 +54,9 @@ public class AutoNav_F4 : MonoBehaviour
         if (isMove)
         {
             isMove = false;
-            Vector3 tPos = targetPos;
-            if (Tools_F4.PolygonIsContainPoint(tPos, navObject.m_obstacleWall.obstacle_point))
+            if (Tools_F4.PolygonIsContainPoint(targetPos, navObject.m_obstacleWall.obstacle_point))
             {
-                target = tPos;
+                target = targetPos;
                 mousePoint.transform.position = target;
                 navTree.SetTargetNode(target);
             }

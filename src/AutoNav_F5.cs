@@ -83,10 +83,9 @@ public class AutoNav_F5 : MonoBehaviour {
         if (isMove)//玩家触碰到屏幕走路后True 否则False
         {
             isMove = false;
-            Vector3 tmp = targetPos;
-            if (Tools_F5.PolygonIsContainPoint(tmp, navObject.m_obstacleWall.obstacle_point))//判断玩家点击的坐标是否有效
+            if (Tools_F5.PolygonIsContainPoint(targetPos, navObject.m_obstacleWall.obstacle_point))//判断玩家点击的坐标是否有效
             {
-                target = tmp;//将当前坐标与目标坐标替换
+                target = targetPos;//将当前坐标与目标坐标替换
                 mousePoint.transform.position = target;//目标位置替换为玩家当前位置
                 navTree.SetTargetNode(target);//刷新A*构建事务 看刷新一次
             }

@@ -78,10 +78,9 @@ public class AutoNav_F6 : MonoBehaviour {
         if (isMove)
         {
             isMove = false;
-            Vector3 tmp = targetPos;
-            if (Tools_F6.PolygonIsContainPoint(tmp, navObject.m_obstacleWall.obstacle_point))
+            if (Tools_F6.PolygonIsContainPoint(targetPos, navObject.m_obstacleWall.obstacle_point))
             {
-                target = tmp;
+                target = targetPos;
                 mousePoint.transform.position = target;
                 navTree.SetTargetNode(target);
             }

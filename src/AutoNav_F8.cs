@@ -40,9 +40,8 @@ public class AutoNav_F8 : MonoBehaviour {
         }
 		if (isMove) {
 			isMove = false;
-			Vector3 p = targetPos;
-			if (Tools_F8.PolygonIsContainPoint(p, navObject.m_obstacleWall.obstacle_point)) {
-				target = p;
+			if (Tools_F8.PolygonIsContainPoint(targetPos, navObject.m_obstacleWall.obstacle_point)) {
+				target = targetPos;
 				mousePoint.transform.position = target;
 				navTree.SetTargetNode(target);
 			}

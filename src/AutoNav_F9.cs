@@ -54,9 +54,8 @@ public class AutoNav_F9 : MonoBehaviour {
 		if (isMove) {
 			isMove = false;
 			
-			Vector3 clickPos = targetPos ;
-			if (Tools_F9.PolygonIsContainPoint (clickPos , navObject.m_obstacleWall.obstacle_point)){
-				target = clickPos;
+			if (Tools_F9.PolygonIsContainPoint (targetPos , navObject.m_obstacleWall.obstacle_point)){
+				target = targetPos;
 				mousePoint.transform.position = target;
 				navTree.SetTargetNode (target);
 			} else {

@@ -271,7 +271,7 @@ public class NavTree_F7
         {
             for (int i = 0; i < node.parents.Count; i++)
             {
-                bool isri = true;
+                bool isBest = true;
                 for (int j = 0; j < node.parents.Count; j++)
                 {
                     if (j == i || node.parents[j].parents.Contains(node.parents[i]))
@@ -280,10 +280,10 @@ public class NavTree_F7
                     }
                     else
                     {
-                        isri = false;
+                        isBest = false;
                     }
                 }
-                if (isri)
+                if (isBest)
                 {
                     FindBestPath(node.parents[i]);
                     return;

@@ -38,18 +38,18 @@ using UnityEngine;
         /// <returns>是否相交</returns>
         public static bool PolygonLineIsCross(List<Vector3> _line, List<Vector3> _vertexs)
         {
-            // Idie steps to the next vertex; on the last one it is -i, so i + Idie wraps to 0 and
-            // closes the outline, e.g. 3 + (-3) = 0.
-            int Idie = 1;
+            // nextPoint steps to the next vertex; on the last one it is -i, so i + nextPoint wraps to
+            // 0 and closes the outline, e.g. 3 + (-3) = 0.
+            int nextPoint = 1;
             VertextsEquation.Clear();
             {
                 for (int i = 0; i < _vertexs.Count; i++)
                 {
                     if (i == _vertexs.Count - 1)
                     {
-                        Idie = -i;
+                        nextPoint = -i;
                     }
-                    Vector3 t1 = (_vertexs[i + Idie] - _vertexs[i]).normalized;
+                    Vector3 t1 = (_vertexs[i + nextPoint] - _vertexs[i]).normalized;
                     float k = 0;
                     float b = 0;
                     if (t1.x == 0)
@@ -71,7 +71,7 @@ using UnityEngine;
                 }
             }
 
-            Idie = 1;
+            nextPoint = 1;
             // Query line as z = k1*x + b1 in the x-z plane; y plays no part.
             Vector3 t = (_line[0] - _line[1]).normalized;
 
@@ -81,13 +81,13 @@ using UnityEngine;
             {
                 if (i == _vertexs.Count - 1)
                 {
-                    Idie = -i;
+                    nextPoint = -i;
                 }
                 // Edge ends on opposite sides of the query line, or on it, give a product of zero
                 // or less.
-                if (t.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i + Idie].x - _line[0].x) <= 0 : (_vertexs[i].z - (k1 * _vertexs[i].x + b1)) * (_vertexs[i + Idie].z - (k1 * _vertexs[i + Idie].x + b1)) <= 0)
+                if (t.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i + nextPoint].x - _line[0].x) <= 0 : (_vertexs[i].z - (k1 * _vertexs[i].x + b1)) * (_vertexs[i + nextPoint].z - (k1 * _vertexs[i + nextPoint].x + b1)) <= 0)
                 {
-                    if (_vertexs[i + Idie].x == _vertexs[i].x)
+                    if (_vertexs[i + nextPoint].x == _vertexs[i].x)
                     {
                         if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0)
                         {
@@ -129,20 +129,20 @@ using UnityEngine;
 
             int Left = 0;
             int Right = 0;
-            int Idie = 1;
+            int nextPoint = 1;
             for (int i = 0; i < vertexs.Count; i++)
             {
                 if (i == vertexs.Count - 1)
                 {
-                    Idie = -i;
+                    nextPoint = -i;
                 }
                 // Half-open z range: each edge keeps only its lower end, so a vertex passed
                 // through counts once and horizontal edges are skipped.
-                if (!((point.z >= vertexs[i].z && point.z < vertexs[i + Idie].z) || (point.z < vertexs[i].z && point.z >= vertexs[i + Idie].z)))
+                if (!((point.z >= vertexs[i].z && point.z < vertexs[i + nextPoint].z) || (point.z < vertexs[i].z && point.z >= vertexs[i + nextPoint].z)))
                 {
                     continue;
                 }
-                Vector3 t = vertexs[i + Idie] - vertexs[i];
+                Vector3 t = vertexs[i + nextPoint] - vertexs[i];
                 if (t.x == 0)
                 {
                     if (vertexs[i].x < point.x)

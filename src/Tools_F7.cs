@@ -25,14 +25,14 @@ public class Tools_F7 {
     public static bool PolygonLineIsCross(List<Vector3> _line, List<Vector3> _vertexs) {
         // At the last vertex the offset becomes -i, so the closing edge returns to vertex 0; with
         // 4 vertices, 3 + (-3) = 0.
-        int line_start = 1;
+        int nextPoint = 1;
         VertextsEquation.Clear();
         {
             for (int l_i = 0; l_i < _vertexs.Count; l_i++) {
                 if (l_i == _vertexs.Count - 1) {
-                    line_start = -l_i;
+                    nextPoint = -l_i;
                 }
-                Vector3 l_dir = (_vertexs[l_i + line_start] - _vertexs[l_i]).normalized;
+                Vector3 l_dir = (_vertexs[l_i + nextPoint] - _vertexs[l_i]).normalized;
                 float l_k = 0;
                 float l_b = 0;
                 // Vertical edges keep k = 0; the crossing test tells them by their equal x.
@@ -49,20 +49,20 @@ public class Tools_F7 {
                 VertextsEquation.Add(l_dic);
             }
         }   
-        line_start = 1;    
+        nextPoint = 1;    
         Vector3 dir = (_line[0] - _line[1]).normalized;
         float k = dir.z / dir.x;
         float b = _line[0].z - k * _line[0].x;
         for (int i = 0; i < _vertexs.Count; i++) {
             if (i == _vertexs.Count - 1) {
-                line_start = -i;
+                nextPoint = -i;
             }//顺时针转化过去
             // A product of 0 or less means the edge's two ends lie on opposite sides of the
             // segment's line, or on it.
-            if (dir.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i + line_start].x - _line[0].x) <= 0 : (_vertexs[i].z - (k * _vertexs[i].x + b)) * (_vertexs[i + line_start].z - (k * _vertexs[i + line_start].x + b)) <= 0) {
+            if (dir.x == 0 ? (_vertexs[i].x - _line[0].x) * (_vertexs[i + nextPoint].x - _line[0].x) <= 0 : (_vertexs[i].z - (k * _vertexs[i].x + b)) * (_vertexs[i + nextPoint].z - (k * _vertexs[i + nextPoint].x + b)) <= 0) {
                 // The segment's ends must then straddle the edge's line too. For a vertical edge
                 // only x is compared.
-                if (_vertexs[i + line_start].x == _vertexs[i].x) {
+                if (_vertexs[i + nextPoint].x == _vertexs[i].x) {
                     if ((_line[0].x - _vertexs[i].x) * (_line[1].x - _vertexs[i].x) <= 0) {
                         return true;
                     }
@@ -92,7 +92,7 @@ public class Tools_F7 {
     /// point is inside if either count is odd.
     /// </summary>
     public static bool PolygonIsContainPoint(Vector3 point, List<Vector3> vertexs) {
-        int interNum = 0;//左方向穿越点数
+        int leftNum = 0;//左方向穿越点数
         int rightNum = 0;//右方向穿越点数
         int nextPoint = 1;
         for (int i = 0; i < vertexs.Count; i++) {
@@ -104,7 +104,7 @@ public class Tools_F7 {
                 Vector3 dir = (vertexs[i + nextPoint] - vertexs[i]);//当前Y向量
                 if (dir.x == 0) {//线段线竖直线
                     if (vertexs[i].x < point.x) {
-                        interNum++;
+                        leftNum++;
                     }
                     else if (vertexs[i].x == point.x) {//为顶点跳过，顶点记一个Y向量次数
                         continue;
@@ -122,7 +122,7 @@ public class Tools_F7 {
                     //根据斜率和+b求值
                     //比较横向坐标进行分别讨论对true次数进行计数
                     if ((point.z - b) / k < point.x) {//射线在  多边形左边照过去
-                        interNum++;
+                        leftNum++;
                     }
                     else if ((point.z - b) / k == point.x) {//重合
                         continue;
@@ -137,7 +137,7 @@ public class Tools_F7 {
         }
         // Square (0,0),(0,2),(2,2),(2,0) in x,z with point (1,1) gives one crossing on each side;
         // odd, so true.
-        if (interNum % 2 != 0 || rightNum % 2 != 0) {
+        if (leftNum % 2 != 0 || rightNum % 2 != 0) {
             return true;
         }
         return false;

@@ -81,8 +81,8 @@ public class Tools_F8 {
 	public static bool PolygonIsContainPoint(Vector3 point, List<Vector3> vertexs ){
 		// Crossings are counted left and right of the point on the horizontal line through it.
 		// Only x and z are used.
-		int intersectionCountOdd = 0 ;
-		int intersectionCountEven = 0 ;
+		int intersectionCountLeft = 0 ;
+		int intersectionCountRight = 0 ;
 		int j = 1;
 		for ( int i = 0; i < vertexs.Count; i ++ ) {
 			if ( i == vertexs.Count - 1 ) {
@@ -93,12 +93,12 @@ public class Tools_F8 {
 				Vector3 direction = vertexs [i + j] - vertexs[i] ;
 				if (direction.x == 0) {
 					if (vertexs [i].x < point.x) {
-						intersectionCountOdd++;
+						intersectionCountLeft++;
 						continue;
 					} else if (vertexs [i].x == point.x) {
 						continue;
 					} else {
-						intersectionCountEven++;
+						intersectionCountRight++;
 						continue;
 					}
 				}else{
@@ -108,17 +108,17 @@ public class Tools_F8 {
 				float offset = vertexs [i].z - k * vertexs [i].x;
 				// This is the x where the edge meets the point's z line.
 				if ((point.z - offset) / k < point.x) {
-					intersectionCountOdd++;
+					intersectionCountLeft++;
 				} else if((point.z - offset) / k == point.x){
 					continue;
 				} else {
-					intersectionCountEven++;
+					intersectionCountRight++;
 				}
 			}
 		}
 		// An odd count on either side means inside. Crossings exactly at the point are not
 		// counted.
-		if ( intersectionCountOdd % 2 != 0 || intersectionCountEven % 2 != 0 ) {
+		if ( intersectionCountLeft % 2 != 0 || intersectionCountRight % 2 != 0 ) {
 			return true;
 		} else {
 			return false;

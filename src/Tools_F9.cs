@@ -77,8 +77,8 @@ public class Tools_F9 {
 	//点是否在多边形内部
 	public static bool PolygonIsContainPoint(Vector3 point, List<Vector3> vertexs ){
 		// Crossings are counted left and right of the point along its z line. Height y is ignored.
-		int intersectionCountOdd = 0 ;
-		int intersectionCountEven = 0 ;
+		int intersectionCountLeft = 0 ;
+		int intersectionCountRight = 0 ;
 		int j = 1;
 		for ( int i = 0; i < vertexs.Count; i ++ ) {
 			if ( i == vertexs.Count - 1 ) {
@@ -89,12 +89,12 @@ public class Tools_F9 {
 				Vector3 direction = vertexs [i + j] - vertexs[i] ;
 				if (direction.x == 0) {
 					if (vertexs [i].x < point.x) {
-						intersectionCountOdd++;
+						intersectionCountLeft++;
 						continue;
 					} else if (vertexs [i].x == point.x) {
 						continue;
 					} else {
-						intersectionCountEven++;
+						intersectionCountRight++;
 						continue;
 					}
 				}else{
@@ -103,16 +103,16 @@ public class Tools_F9 {
 				float k = direction.z / direction.x;
 				float offset = vertexs [i].z - k * vertexs [i].x;
 				if ((point.z - offset) / k < point.x) {
-					intersectionCountOdd++;
+					intersectionCountLeft++;
 				} else if((point.z - offset) / k == point.x){
 					continue;
 				} else {
-					intersectionCountEven++;
+					intersectionCountRight++;
 				}
 			}
 		}
 		// An odd count on either side means the point is inside.
-		if ( intersectionCountOdd % 2 != 0 || intersectionCountEven % 2 != 0 ) {
+		if ( intersectionCountLeft % 2 != 0 || intersectionCountRight % 2 != 0 ) {
 			return true;
 		} else {
 			return false;
