@@ -3,9 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The host's part of the scenes (shared/SCENE.md): builds the museum in code with the objects the
-/// scripts find by name or path, their components and the references the inspector would hold.
-/// Scene 0 is the museum plus Tiaozhuan, scene 1 the museum.
+/// The host's part of the scenes: builds the museum in code with the objects the scripts find by
+/// name or path, their components and the references the inspector would hold. Scene 0 is the
+/// museum plus Tiaozhuan, scene 1 the museum.
 /// </summary>
 public static class SceneBuilder
 {

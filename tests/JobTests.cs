@@ -8,13 +8,13 @@ using UnityEngine.PostProcessing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One short test a job of shared/JOBS.md, from the start.</summary>
+/// <summary>One short test a job, from the start.</summary>
 public class JobTests : SceneTest
 {
     static readonly string Route = "{\"route\":{\"num\":3,\"Position\":[\"0,0,0\",\"1,0,0\",\"1,1,0\"]}}";
 
     [Fact]
-    public void Job01_StartButtonSpreadsTheFloors()
+    public void StartButtonSpreadsTheFloors()
     {
         Do("click Canvas/StartPanel/StartButton", "wait 1");
         Assert.Equal(new[] { "unity_show_floor()" }, Host);
@@ -32,7 +32,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job02_DragSpinsTheBuildingAndGlidesAfterRelease()
+    public void DragSpinsTheBuildingAndGlidesAfterRelease()
     {
         Transform building = At("Model/ModelController/BulidModel");
         Do("drag 60 0");
@@ -48,7 +48,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job03_FloorAnswerEntersTheFloorWithItsExhibits()
+    public void FloorAnswerEntersTheFloorWithItsExhibits()
     {
         Do("click Canvas/StartPanel/StartButton", "wait 1", "click Canvas/FloorPanel/F2Button",
            "send FloorPanel FButtonClick {\"floor\":2,\"list1\":[" + Exhibit(3, "33") + "]}", "wait 1");
@@ -66,7 +66,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job04_SendButtonTakesTapsOnceARouteIsShown()
+    public void SendButtonTakesTapsOnceARouteIsShown()
     {
         Do("click Canvas/StartPanel/StartButton", "wait 1", "click Canvas/FloorPanel/SendButton");
         Assert.DoesNotContain("unity_send_to_phone()", Host);
@@ -75,7 +75,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job05_BackToStartReturnsTheFloorsIntoTheBuilding()
+    public void BackToStartReturnsTheFloorsIntoTheBuilding()
     {
         Do("click Canvas/StartPanel/StartButton", "wait 1.1", "click Canvas/FloorPanel/BackStaPanelButton", "wait 1");
         Assert.Equal("unity_back_show_main()", Host.Last());
@@ -87,7 +87,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job06_FloorButtonSwitchesTheFloorView()
+    public void FloorButtonSwitchesTheFloorView()
     {
         EnterFloor(1);
         Do("send Canvas/FPanel FloorButtonClick {\"floor\":3,\"list1\":[" + Exhibit(7, "33") + "]}", "wait 0.5");
@@ -99,7 +99,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job07_ExhibitCountsShowOnTheirBadges()
+    public void ExhibitCountsShowOnTheirBadges()
     {
         EnterFloor(1);
         Do("send Canvas/FPanel ShowExhibitionNum {\"floor\":2,\"list1\":[" + Exhibit(5, "33", extra: ",\"exhibt_num\":\"12\"") + "]}");
@@ -117,7 +117,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job08_ActivitiesShowTheirEventsAndTheClickedOneOnTop()
+    public void ActivitiesShowTheirEventsAndTheClickedOneOnTop()
     {
         EnterFloor(1);
         Do("send Canvas/FPanel ShowActivie {\"floor\":2,\"list\":[" + Event("a1", "Talk", "Curator") + "," + Event("a2", "Tour", "Guide") + "]}",
@@ -136,7 +136,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job09_BackButtonReturnsToTheSpreadFloors()
+    public void BackButtonReturnsToTheSpreadFloors()
     {
         EnterFloor(2);
         Do("click Canvas/FPanel/BackButton", "wait 1");
@@ -148,7 +148,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job10_TappedMarkerTurnsSelectedAndTellsTheHost()
+    public void TappedMarkerTurnsSelectedAndTellsTheHost()
     {
         string png = "file://" + Path.Combine(Application.streamingAssetsPath, "Image/F0/Big/0.png");
         EnterFloor(1, "[" + Exhibit(16, "33", png, "file:///missing.png") + "]");
@@ -161,7 +161,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job11_ExhibitDetailShowsOnlyThatMarkerUntilReturnFloor()
+    public void ExhibitDetailShowsOnlyThatMarkerUntilReturnFloor()
     {
         EnterFloor(1, "[" + Exhibit(3, "33") + "]");
         Do("send ModelController ExhibitInformation " + Exhibit(9, "4337", extra: ",\"floor\":2"), "wait 0.5");
@@ -181,7 +181,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job12_ExhibitOpensFromTheStartScreenAndBackToStartCloses()
+    public void ExhibitOpensFromTheStartScreenAndBackToStartCloses()
     {
         Do("send Model StartToExhibits " + Exhibit(4, "-6598", extra: ",\"floor\":3"), "wait 1");
         Assert.Equal(1, Get<CanvasGroup>("Canvas/FPanel").alpha);
@@ -199,7 +199,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job13_SceneZeroHandsTheExhibitToSceneOne()
+    public void SceneZeroHandsTheExhibitToSceneOne()
     {
         Do("key L", "wait 1");
         Assert.Null(At("Tiaozhuan"));
@@ -209,7 +209,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job14_FloorTurnsTiltsAndZoomsWithinItsLimits()
+    public void FloorTurnsTiltsAndZoomsWithinItsLimits()
     {
         EnterFloor(1);
         Transform floor = At("Model/ModelController/1");
@@ -227,7 +227,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job15_SelfPointGoesToItsFloorAndFacesTheCamera()
+    public void SelfPointGoesToItsFloorAndFacesTheCamera()
     {
         EnterFloor(1);
         Do("key P", "wait 1");
@@ -256,7 +256,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job16_RouteWalksRoundTheWallsThroughTheNavPoints()
+    public void RouteWalksRoundTheWallsThroughTheNavPoints()
     {
         EnterFloor(2);
         Do("key H", "wait 4");
@@ -267,7 +267,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job17_SecondPathWalksItsRouteAndBackToStartReloads()
+    public void SecondPathWalksItsRouteAndBackToStartReloads()
     {
         Do("key Alpha7", "wait 4");
         Near(At("NewFunction/CamTarget1").position, Camera.main.transform.position);
@@ -284,7 +284,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job18_LineMovesThroughTheGivenPoints()
+    public void LineMovesThroughTheGivenPoints()
     {
         Do("click Canvas/StartPanel/StartButton", "wait 1", "send Model/WayLine ParseJson " + Route, "wait 2.5");
         Transform line = At("Model/WayLine/Line");
@@ -300,7 +300,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job19_FloorImagesLoadAtTheirRealSize()
+    public void FloorImagesLoadAtTheirRealSize()
     {
         AllImage images = Get<AllImage>("Images");
         Assert.Equal(new[] { 1, 1, 1 }, new[] { images.floor0Num, images.floor1Num, images.floor2Num });
@@ -310,7 +310,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job20_ExhibitPointsComeFromTheXml()
+    public void ExhibitPointsComeFromTheXml()
     {
         PointInfo first = ReadXML.instance.ParseXmlText();
         Assert.Equal(new[] { 1f, -5353, 3599, 0 }, new[] { first.floorNum, first.x, first.y, first.z });
@@ -331,14 +331,14 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job21_TestButtonStartsTheGame()
+    public void TestButtonStartsTheGame()
     {
         Do("click Canvas/TestButton");
         Assert.Equal(new[] { "methodFromUnityWithParas(\"StartGame\")" }, Host);
     }
 
     [Fact]
-    public void Job22_WheelMotionFollowsItsSpinUpToAQuarter()
+    public void WheelMotionFollowsItsSpinUpToAQuarter()
     {
         Material material = Get<MeshRenderer>("Wheel").material;
         int motion = Shader.PropertyToID("_MotionAmount");
@@ -350,7 +350,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job23_MaterialFactoryKeepsOneMaterialPerShader()
+    public void MaterialFactoryKeepsOneMaterialPerShader()
     {
         new Shader("Hidden/Post FX/Bloom");
         var factory = new MaterialFactory();
@@ -364,7 +364,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job24_SsaaHelpersReportAndCopy()
+    public void SsaaHelpersReportAndCopy()
     {
         var sampler = new FramerateSampler();
         for (int i = 0; i < 90; i++)
