@@ -30,10 +30,10 @@ public class LoadImage : MonoBehaviour
         {
             // Only JPG and PNG, the formats Texture2D.LoadImage decodes. Results are grouped by
             // pattern, JPG then PNG, so allTex2d follows that grouping rather than file names.
-            string[] dir = Directory.GetFiles(path, pic_arr[i]);                        //搜寻目录下的所有图片
-            for (int j = 0; j < dir.Length; j++)                                        //获取该目录下所有指定类型的图片dir.length
+            string[] files = Directory.GetFiles(path, pic_arr[i]);                      //搜寻目录下的所有图片
+            for (int j = 0; j < files.Length; j++)                                      //获取该目录下所有指定类型的图片files.length
             {
-                allPath.Add(dir[j]);                                                    //全部记录在allpach这个数组中
+                allPath.Add(files[j]);                                                  //全部记录在allpach这个数组中
             }
         }
 
@@ -59,8 +59,8 @@ public class LoadImage : MonoBehaviour
         {
             // Uses the same patterns as load, so the count matches how many textures load adds for
             // this folder.
-            string[] dir = Directory.GetFiles(path, pic_arr[i]);                        //搜寻目录下的所有图片
-            num += dir.Length;
+            string[] files = Directory.GetFiles(path, pic_arr[i]);                      //搜寻目录下的所有图片
+            num += files.Length;
         }
         return num;
     }

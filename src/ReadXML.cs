@@ -50,21 +50,21 @@ public class ReadXML  {
 	//解析XML展品
 	public PointInfo[] ExhibitsPoint(){
 		
-		XmlNode secuNode = root.SelectSingleNode("/Info/Exhibits");
-		XmlNodeList secuItemList = secuNode.ChildNodes;
+		XmlNode exhibitsNode = root.SelectSingleNode("/Info/Exhibits");
+		XmlNodeList exhibitList = exhibitsNode.ChildNodes;
 
 		// One entry per child of Exhibits. An empty node gives an empty array.
-		pointInfos = new PointInfo[secuItemList.Count];
-		for ( int i = 0; i < secuItemList.Count; i ++ ) {
+		pointInfos = new PointInfo[exhibitList.Count];
+		for ( int i = 0; i < exhibitList.Count; i ++ ) {
 			pointInfos [i] = new PointInfo ();
 
-			pointInfos [i].floorNum =  int.Parse((secuItemList [i].Attributes [0]).InnerText);
+			pointInfos [i].floorNum =  int.Parse((exhibitList [i].Attributes [0]).InnerText);
 
-			pointInfos [i].x = float.Parse((secuItemList [i].Attributes [1]).InnerText, CultureInfo.InvariantCulture);
+			pointInfos [i].x = float.Parse((exhibitList [i].Attributes [1]).InnerText, CultureInfo.InvariantCulture);
 
-			pointInfos [i].y = float.Parse((secuItemList [i].Attributes [2]).InnerText, CultureInfo.InvariantCulture);
+			pointInfos [i].y = float.Parse((exhibitList [i].Attributes [2]).InnerText, CultureInfo.InvariantCulture);
 
-			pointInfos [i].z = float.Parse((secuItemList [i].Attributes [3]).InnerText, CultureInfo.InvariantCulture);
+			pointInfos [i].z = float.Parse((exhibitList [i].Attributes [3]).InnerText, CultureInfo.InvariantCulture);
 
 		}
 		return pointInfos;
